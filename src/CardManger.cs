@@ -1,0 +1,164 @@
+using UnityEngine;
+
+public class CardManger : MonoBehaviour
+{
+    private int heronumber;
+    /// <summary>
+    /// Random.Range with ints excludes the upper bound, so the first roll is 1..1000+heronumber.
+    /// With heronumber 0 the bands split 80% / 15% / 5%. Any roll above 1000 matches no band and
+    /// deals nothing.
+    /// </summary>
+    public void Refreshcard() {
+        int card= Random.Range(1, 1001+ heronumber);
+        if (card<= 800 && card>0)
+        {
+            // Roll of 1..100: 2% hero 1, 2% hero 2, 66% Exp medicine, 20% power medicine, 10%
+            // skill 3.
+            int ppranm= Random.Range(1, 101);
+            if (ppranm>0 && ppranm <= 2)
+            {
+                GameObject hero = Instantiate(Resources.Load("Prefabs/card/hero"))as GameObject;
+                hero.transform.SetParent(transform);
+                hero.transform.localPosition = Vector3.zero;
+                HeroCard heroCard = hero.transform.GetComponent<HeroCard>();
+                heroCard.HeroId = 1;
+            }
+            else if (ppranm > 2 && ppranm <= 4) {
+                GameObject hero = Instantiate(Resources.Load("Prefabs/card/hero"))as GameObject;
+                hero.transform.SetParent(transform);
+                hero.transform.localPosition = Vector3.zero;
+                HeroCard heroCard = hero.transform.GetComponent<HeroCard>();
+                heroCard.HeroId = 2;
+            }
+            else if (ppranm > 4 && ppranm <= 70)
+            {
+                GameObject medicine = Instantiate(Resources.Load("Prefabs/card/Medicine"))as GameObject;
+                medicine.transform.SetParent(transform);
+                medicine.transform.localPosition = Vector3.zero;
+                medicine.transform.Find("Exp").gameObject.SetActive(true);
+            }
+            else if (ppranm > 70 && ppranm <= 90)
+            {
+                GameObject medicine = Instantiate(Resources.Load("Prefabs/card/Medicine"))as GameObject;
+                medicine.transform.SetParent(transform);
+                medicine.transform.localPosition = Vector3.zero;
+                medicine.transform.Find("power").gameObject.SetActive(true);
+            }
+            else if (ppranm > 90 && ppranm <= 100)
+            {
+                GameObject skill = Instantiate(Resources.Load("Prefabs/card/Skill"))as GameObject;
+                skill.transform.SetParent(transform);
+                skill.transform.localPosition = Vector3.zero;
+                // Set after Instantiate but before SkillDrag.Start runs, so Start shows the
+                // matching icon.
+                skill.transform.GetComponent<SkillDrag>().SkillIdex = 3;
+            }
+
+        }
+        else if (card > 800 && card <= 950) {
+            // Roll of 1..100: 30% power, 60% Exp, 10% skill 2.
+            int ppranm = Random.Range(1, 101);
+            if (ppranm > 0 && ppranm <= 30)
+            {
+                GameObject medicine = Instantiate(Resources.Load("Prefabs/card/Medicine"))as GameObject;
+                medicine.transform.SetParent(transform);
+                medicine.transform.localPosition = Vector3.zero;
+                medicine.transform.Find("power").gameObject.SetActive(true);
+            }
+            else if (ppranm > 30 && ppranm <= 90)
+            {
+                GameObject medicine = Instantiate(Resources.Load("Prefabs/card/Medicine"))as GameObject;
+                medicine.transform.SetParent(transform);
+                medicine.transform.localPosition = Vector3.zero;
+                medicine.transform.Find("Exp").gameObject.SetActive(true);
+            }
+            else if (ppranm > 90 && ppranm <= 100)
+            {
+                GameObject skill = Instantiate(Resources.Load("Prefabs/card/Skill"))as GameObject;
+                skill.transform.SetParent(transform);
+                skill.transform.localPosition = Vector3.zero;
+                skill.transform.GetComponent<SkillDrag>().SkillIdex = 2;
+            }
+            
+        }
+        else if (card > 950 && card <= 1000)
+        {
+            // Roll of 1..100: 50% Exp, 20% medicine with no child switched on here, 10% skill with
+            // SkillIdex left at the prefab value, and 20% Exp.
+            int ppranm = Random.Range(1, 101);
+            if (ppranm > 0 && ppranm <= 50)
+            {
+                GameObject medicine = Instantiate(Resources.Load("Prefabs/card/Medicine"))as GameObject;
+                medicine.transform.SetParent(transform);
+                medicine.transform.localPosition = Vector3.zero;
+                medicine.transform.Find("Exp").gameObject.SetActive(true);
+            }
+            else if (ppranm > 50 && ppranm <= 70)
+            {
+                GameObject medicine = Instantiate(Resources.Load("Prefabs/card/Medicine"))as GameObject;
+                medicine.transform.SetParent(transform);
+                medicine.transform.localPosition = Vector3.zero;
+            }
+            else if (ppranm > 70 && ppranm <= 80)
+            {
+                GameObject skill = Instantiate(Resources.Load("Prefabs/card/Skill"))as GameObject;
+                skill.transform.SetParent(transform);
+                skill.transform.localPosition = Vector3.zero;
+            }
+            else if (ppranm > 80 && ppranm <= 100)
+            {
+                GameObject medicine = Instantiate(Resources.Load("Prefabs/card/Medicine"))as GameObject;
+                medicine.transform.SetParent(transform);
+                medicine.transform.localPosition = Vector3.zero;
+                medicine.transform.Find("Exp").gameObject.SetActive(true);
+            }
+
+        }
+    }
+
+
+    /// <summary>
+    /// Roll of 10..60 (51 values): 10 each for Exp, power and hero, and 21 for skill, so a skill
+    /// comes up about 41% of the time.
+    /// </summary>
+    public void Refreshcard1()
+    {
+        int card = Random.Range(10, 61);
+        if(card >=10 && card < 20)
+        {
+            GameObject medicine = Instantiate(Resources.Load("Prefabs/card/Medicine"))as GameObject;
+            medicine.transform.SetParent(transform);
+            medicine.transform.localPosition = Vector3.zero;
+            medicine.transform.Find("Exp").gameObject.SetActive(true);
+        }
+        else if (card >= 20 && card < 30)
+        {
+            GameObject medicine = Instantiate(Resources.Load("Prefabs/card/Medicine"))as GameObject;
+            medicine.transform.SetParent(transform);
+            medicine.transform.localPosition = Vector3.zero;
+             medicine.transform.Find("power").gameObject.SetActive(true);
+        }
+        else if (card >= 30 && card < 40)
+        {
+            // Roll of 1..19. Values 10..19 (10 of 19) make hero 1 with its shoter child shown.
+            // Otherwise HeroId and children stay as the prefab has them.
+            int ppranm = Random.Range(1, 20);
+            GameObject hero= Instantiate(Resources.Load("Prefabs/card/hero"))as GameObject;
+            hero.transform.SetParent(transform);
+            hero.transform.localPosition = Vector3.zero;
+            HeroCard heroCard = hero.transform.GetComponent<HeroCard>();
+            if (ppranm >= 10)
+            {
+                heroCard.HeroId = 1;
+                hero.transform.Find("shoter").gameObject.SetActive(true);
+            }
+        }
+        else if(card >= 40 && card < 61)
+        {
+            GameObject skill = Instantiate(Resources.Load("Prefabs/card/Skill"))as GameObject;
+            skill.transform.SetParent(transform);
+            skill.transform.localPosition = Vector3.zero;
+        }
+
+    }
+}
