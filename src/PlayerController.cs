@@ -160,7 +160,7 @@ public class PlayerController : MonoBehaviour
 {
     // Summed as ints before widening to double. Both counters start at 0, so the skill deals 0
     // until they are raised.
-    double damage_ = ShoterSkillUp + SwordTopCrit;
+    double damage_ = SwordSkillUp + SwordTopCrit;
     
     GameObject effects = (GameObject)Instantiate(Resources.Load("Prefabs/effects/heroeffect/Sword"));
     effects.transform.SetParent(transform.parent);
