@@ -431,13 +431,11 @@ public class swordsmen : MonoBehaviour
         if (PctSkill < 50 && gold <= UIManager.Gold)
         {
             UIManager.Instance.MyGold(1, gold);
-            // Unlike the other four buttons, this one does not call ChageAttack. The new skillNum
-            // reaches PlayerController only on the next ChageAttack, at the next hero level or the
-            // next purchase of another upgrade.
             PctSkill++;
             PctSkillLevelTxt.text = PctSkill + string.Empty;
             PctSkillTxt.text = "+" + PctSkill + "%";
             PctSkillGoldTxt.text = UIManager.Instance.GoldShow(UIManager.SkilllevelUpGold[PctSkill].skill) + string.Empty;
+            ChageAttack();
 
             UIManager.Instance.SaveByJson();
         }
