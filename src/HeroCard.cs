@@ -31,9 +31,7 @@ public class HeroCard : MonoBehaviour
             }
             else
             {
-                // The sword hero above 20 shows sword_2, unlike the other heroes, which move on to
-                // a third image.
-                heroimg.sprite = Resources.Load<Sprite>("Sprite/sword_2");
+                heroimg.sprite = Resources.Load<Sprite>("Sprite/sword_3");
             }
         }
         else if (HeroId == 1)
