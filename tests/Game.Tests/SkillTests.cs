@@ -14,8 +14,8 @@ public class SkillTests
     [Fact]
     public void ChargedSkillDraggedToTheUpperRightHitsEveryMonster()
     {
-        // Checkpoint 90: wave monsters of 2700 HP outlast the charge.
-        Play.Start(Play.Save(0, 90, (2, 0, 30, 10)));
+        // Checkpoint 100: three wave monsters of 3000 HP outlast the charge.
+        Play.Start(Play.Save(0, 100, (2, 0, 30, 10)));
         Assert.True(Play.Until(() => Charge.value >= 1, 40));
         EventSystem.Press(Play.Find(Sword + "/drag").transform.position);
         EventSystem.Move(new Vector2(900, 1700));
@@ -30,7 +30,7 @@ public class SkillTests
     [Fact]
     public void SkillNeedsLevel30AndIsCancelledWhenReleasedElsewhere()
     {
-        Play.Start(Play.Save(0, 90, (2, 0, 29, 1), (7, 1, 30, 1)));
+        Play.Start(Play.Save(0, 100, (2, 0, 29, 1), (7, 1, 30, 1)));
         const string shoter = "Canvas/Player/7/shoter(Clone)";
         Assert.True(Play.Until(() => Play.Find(shoter + "/heroquality").GetComponent<Slider>().value >= 1, 40));
         Assert.False(Play.Find(Sword + "/heroquality").activeSelf);
