@@ -1,6 +1,6 @@
 // Stand-in for the Unity player loop, which Unity keeps out of reach of scripts: the host builds
 // the scene, calls Load, then runs frames. Awake, Start, Update, coroutines, deferred Destroy and
-// Instantiate's deep clone follow Unity's rules as described in DESIGN.md section 2.
+// Instantiate's deep clone follow Unity's rules as far as the scripts depend on them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
