@@ -24,8 +24,8 @@ public static class Scene
 
         var boss = Make(canvas, "Boss", 0, 450).AddComponent<BossController>();
         for (int i = 0; i < 15; i++) boss.bossPos.Add(Make(boss.transform, i.ToString(), -360 + 180 * (i % 5), 200 - 150 * (i / 5)).transform);
-        boss.BossGet = Off(Make(boss.transform, "BossGet", 0, -300, typeof(Image), typeof(Button))).GetComponent<Button>();
-        boss.BossIdImg = Off(Make(boss.transform, "BossIdImg", 0, 300, typeof(Image)));
+        boss.BossGet = Off(Make(boss.transform, "BossGet", 0, -300, typeof(Button))).GetComponent<Button>();
+        boss.BossIdImg = Off(Make(boss.transform, "BossIdImg", 0, 300));
 
         var player = Make(canvas, "Player", 0, -250, typeof(Button)).AddComponent<PlayerController>();
         Wire(player.gameObject, player.OnClick);
@@ -57,13 +57,13 @@ public static class Scene
         m.levelSlider = Make(ui, "levelSlider", 0, 800, typeof(Slider));
         Label(m.levelSlider.transform, "Text", 0, 0);
         var levels = Make(ui, "levelimg", 0, 760).transform;
-        for (int i = 0; i < 10; i++) m.levelimg.Add(Off(Make(levels, i.ToString(), -270 + 60 * i, 0, typeof(Image))));
+        for (int i = 0; i < 10; i++) m.levelimg.Add(Off(Make(levels, i.ToString(), -270 + 60 * i, 0)));
         m.AtteckImg = BuffButton(ui, "AtteckImg", -300);
         m.AtteckSpeedImg = BuffButton(ui, "AtteckSpeedImg", 0);
         m.MoreGoldImg = BuffButton(ui, "MoreGoldImg", 300);
-        m.PromptImg = Off(Make(ui, "PromptImg", 0, 0, typeof(Image)));
+        m.PromptImg = Off(Make(ui, "PromptImg", 0, 0));
         Label(m.PromptImg.transform, "Text", 0, 0);
-        m.SkillShow = Off(Make(ui, "SkillShow", 0, 100, typeof(Image)));
+        m.SkillShow = Off(Make(ui, "SkillShow", 0, 100));
         Label(m.SkillShow.transform, "Text", 0, 0);
         m.HeroUp = Off(Make(ui, "HeroUp", 1000, -500, typeof(Image)));
         Wire(Make(ui, "BossGo", 450, 850, typeof(Button)), boss.BossGo);
@@ -116,8 +116,8 @@ public static class Scene
     static GameObject HeroPanel(Transform ui, int isMen, List<Text> prices)
     {
         var go = Make(ui, Heroes[isMen], -400 + 200 * isMen, -820, typeof(Image), typeof(CanvasGroup));
-        Make(go.transform, "lock", 0, 0, typeof(Image));
-        Off(Make(go.transform, "remind", 40, 40, typeof(Image)));
+        Make(go.transform, "lock", 0, 0);
+        Off(Make(go.transform, "remind", 40, 40));
         prices.Add(Label(go.transform, "price", 0, -60));
         var panel = Make(go.transform, "messagePanel", 0, 500).transform;
         foreach (var name in new[] { "heroLevel", "baseDamageTxt", "critDamageTxt" }) Label(panel, name, 0, 0);
@@ -126,16 +126,16 @@ public static class Scene
             ("critBtn", "critTxt", "critGoldTxt"), ("PctCritBtn", "PctCritTxt", "PctCritGoldTxt"), ("PctSkillBtn", "PctSkillTxt", "PctSkillGoldTxt") })
         {
             var b = Make(panel, button, 0, 0, typeof(Button)).transform;
-            Off(Make(b, "remind", 0, 0, typeof(Image)));
+            Off(Make(b, "remind", 0, 0));
             Label(b, text, 0, 0);
             Label(b, gold, 0, 0);
             Label(b, "level", 0, 0);
-            Make(b, "BgBtn", 0, 0, typeof(Image), typeof(Button));
+            Make(b, "BgBtn", 0, 0, typeof(Button));
         }
         for (int i = 6; i <= 9; i++)
         {
             var b = Make(panel, "Btn_" + i, 0, 0, typeof(Button));
-            if (i == 6) Make(b.transform, "lock", 0, 0, typeof(Image));
+            if (i == 6) Make(b.transform, "lock", 0, 0);
         }
         var s = go.AddComponent<swordsmen>();
         s.IsMen = isMen;
@@ -146,7 +146,7 @@ public static class Scene
 
     static Button BuffButton(Transform ui, string name, float x)
     {
-        var go = Make(ui, name, x, -550, typeof(Image), typeof(Button));
+        var go = Make(ui, name, x, -550, typeof(Button));
         Off(Make(go.transform, "Time", 0, 0, typeof(Text)));
         Off(Make(go.transform, "blackImg", 0, 0, typeof(Image)));
         return go.GetComponent<Button>();
@@ -170,9 +170,9 @@ public static class Scene
         foreach (var name in new[] { "werewolf_Boss", "treeSpirit_Boss", "wildboar_Boss" }) Resources.Register("Prefabs/monster/" + name, Monster(true));
         foreach (var name in new[] { "arrow", "mageButtle", "fire", "bottle" })
         {
-            var go = Make(null, name, 0, 0, typeof(Image));
-            var arrow = Make(go.transform, "arrow", 0, 0, typeof(Image));
-            var huo = Off(Make(go.transform, "huo", 0, 0, typeof(Image)));
+            var go = Make(null, name, 0, 0);
+            var arrow = Make(go.transform, "arrow", 0, 0);
+            var huo = Off(Make(go.transform, "huo", 0, 0));
             if (name == "bottle")
             {
                 var run = go.AddComponent<bottlerun>();
@@ -186,29 +186,29 @@ public static class Scene
             Resources.Register("Prefabs/buttle/" + name, go);
         }
 
-        var heroCard = Make(null, "hero", 0, 0, typeof(Image));
+        var heroCard = Make(null, "hero", 0, 0);
         heroCard.AddComponent<HeroCard>().hero = Make(heroCard.transform, "hero", 0, 0, typeof(Image));
-        Off(Make(heroCard.transform, "shoter", 0, 0, typeof(Image)));
+        Off(Make(heroCard.transform, "shoter", 0, 0));
         Resources.Register("Prefabs/card/hero", heroCard);
-        var medicine = Make(null, "Medicine", 0, 0, typeof(Image));
-        Off(Make(medicine.transform, "Exp", 0, 0, typeof(Image)));
-        Off(Make(medicine.transform, "power", 0, 0, typeof(Image)));
+        var medicine = Make(null, "Medicine", 0, 0);
+        Off(Make(medicine.transform, "Exp", 0, 0));
+        Off(Make(medicine.transform, "power", 0, 0));
         Resources.Register("Prefabs/card/Medicine", medicine);
-        var skill = Make(null, "Skill", 0, 0, typeof(Image), typeof(CanvasGroup));
+        var skill = Make(null, "Skill", 0, 0, typeof(CanvasGroup));
         var drag = skill.AddComponent<SkillDrag>();
-        foreach (var name in new[] { "MoreGold", "violent", "wild", "ShoterSkill", "SwordSkill" }) Off(Make(skill.transform, name, 0, 0, typeof(Image)));
-        drag.buyBtn = Off(Make(skill.transform, "buyBtn", 0, -60, typeof(Image), typeof(Button)));
+        foreach (var name in new[] { "MoreGold", "violent", "wild", "ShoterSkill", "SwordSkill" }) Off(Make(skill.transform, name, 0, 0));
+        drag.buyBtn = Off(Make(skill.transform, "buyBtn", 0, -60, typeof(Button)));
         Wire(drag.buyBtn, drag.BuyOnClick);
         Resources.Register("Prefabs/card/Skill", skill);
 
         var guide = Make(null, "NewbieGuide", 0, 0).AddComponent<NewbieGuide>();
         guide.BlackBg = Off(Make(guide.transform, "BlackBg", 0, 0, typeof(Image)));
         guide.BlackBg.GetComponent<Image>().color = new Color(0, 0, 0, 0);
-        guide.ChoseBlack = Off(Make(guide.transform, "ChoseBlack", 0, 0, typeof(Image)));
-        guide.Promt = Off(Make(guide.transform, "Promt", 0, 200, typeof(Image)));
+        guide.ChoseBlack = Off(Make(guide.transform, "ChoseBlack", 0, 0));
+        guide.Promt = Off(Make(guide.transform, "Promt", 0, 200));
         Label(guide.Promt.transform, "Text", 0, 0);
-        guide.halo = Off(Make(guide.transform, "halo", -400, -820, typeof(Image)));
-        guide.halo_1 = Off(Make(guide.transform, "halo_1", -360, -100, typeof(Image)));
+        guide.halo = Off(Make(guide.transform, "halo", -400, -820));
+        guide.halo_1 = Off(Make(guide.transform, "halo_1", -360, -100));
         Resources.Register("Prefabs/NewbieGuide", guide.gameObject);
 
         foreach (var name in new[] { "Sword", "Shoter", "mage", "Alchemist", "Assassin" })
@@ -223,14 +223,14 @@ public static class Scene
             foreach (var img in new[] { cut.Img_1, cut.Img_2, cut.Img_3 }) img.transform.localScale = Vector3.zero;
             Resources.Register("Prefabs/effects/heroeffect/" + name + "Effect", cut.gameObject);
             var blast = Make(null, name, 0, 0).AddComponent<fireEffect>();
-            blast.down = Make(blast.transform, "down", 0, 600, typeof(Image));
-            blast.huo = Off(Make(blast.transform, "huo", 0, 0, typeof(Image)));
-            blast.yan = Off(Make(blast.transform, "yan", 0, 0, typeof(Image)));
+            blast.down = Make(blast.transform, "down", 0, 600);
+            blast.huo = Off(Make(blast.transform, "huo", 0, 0));
+            blast.yan = Off(Make(blast.transform, "yan", 0, 0));
             Resources.Register("Prefabs/effects/heroeffect/" + name, blast.gameObject);
         }
         foreach (var path in new[] { "effects/violent", "effects/wild", "effects/synthetic", "effects/Levelup", "effects/CardDisappear",
             "effects/BossCome", "buttle/SwordMenAtteck", "buttle/AssassinAtteck", "buttle/goldDrop" })
-            Resources.Register("Prefabs/" + path, Make(null, path, 0, 0, typeof(Image)));
+            Resources.Register("Prefabs/" + path, Make(null, path, 0, 0));
     }
 
     static GameObject Model(int isMen)
