@@ -1,6 +1,7 @@
 using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Jobs 3, 4 and 12: deploying, merging and moving heroes, with their refusals.</summary>
@@ -20,7 +21,7 @@ public class FieldTests
     }
 
     [Fact]
-    public void DeployIsRefusedWithoutChargeForADeployedCardATakenSlotNoTargetOrAFullField()
+    public void DeployIsRefusedWithoutChargeForADeployedCardATakenSlotNoTargetAFullFieldOrGoldOf50()
     {
         Play.Start(Play.Save(1000, 2, (3, 0, 1, 1)));
         Play.Drag("Canvas/UI/sword", "Canvas/Player/5");
@@ -35,11 +36,6 @@ public class FieldTests
         Assert.Equal("通过第10关。可以让他帮你战斗哦！", Play.Prompt());
         Assert.Equal(0, Play.Find("Canvas/Player/6").transform.childCount);
         Assert.Equal("800", Play.Gold);
-    }
-
-    [Fact]
-    public void DeployIsRefusedWithGoldOf50OrLess()
-    {
         Play.Start(Play.Save(50, 2));
         Play.Drag("Canvas/UI/sword", "Canvas/Player/5");
         Assert.Equal("金币不足", Play.Prompt());
@@ -92,12 +88,12 @@ public class FieldTests
         Play.Start(Play.Save(100000, 1, (3, 0, 24, 1)));
         Play.Drag("Canvas/UI/sword", Sword + "/look1");
         Assert.Equal("swordsmen_2", Play.Find(Sword + "/look1").GetComponent<Animator>().runtimeAnimatorController.name);
-        Assert.Equal("00", Play.Find("Canvas/UI/HeroUp").GetComponent<UnityEngine.UI.Image>().sprite.name);
-        Assert.Equal("sword_2", Play.Find("Canvas/UI/sword").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Assert.Equal("00", Play.Find("Canvas/UI/HeroUp").GetComponent<Image>().sprite.name);
+        Assert.Equal("sword_2", Play.Find("Canvas/UI/sword").GetComponent<Image>().sprite.name);
         for (int level = 25; level < 50; level++) Play.Drag("Canvas/UI/sword", Sword + "/look1");
         Assert.Equal("swordsmen_3", Play.Find(Sword + "/look1").GetComponent<Animator>().runtimeAnimatorController.name);
-        Assert.Equal("01", Play.Find("Canvas/UI/HeroUp").GetComponent<UnityEngine.UI.Image>().sprite.name);
-        Assert.Equal("sword_3", Play.Find("Canvas/UI/sword").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Assert.Equal("01", Play.Find("Canvas/UI/HeroUp").GetComponent<Image>().sprite.name);
+        Assert.Equal("sword_3", Play.Find("Canvas/UI/sword").GetComponent<Image>().sprite.name);
     }
 
     [Fact]

@@ -40,10 +40,7 @@ static class Play
 
     public static string SavePath => Path.Combine(Application.persistentDataPath, "ByJson.json");
 
-    public static void Wait(float seconds)
-    {
-        for (int i = (int)Math.Round(seconds * 30); i > 0; i--) SceneManager.Frame();
-    }
+    public static void Wait(float seconds) => Until(() => false, seconds);
 
     /// <summary>Runs frames until the condition holds, for at most that many seconds.</summary>
     public static bool Until(Func<bool> condition, float seconds)
