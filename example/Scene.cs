@@ -196,6 +196,7 @@ public static class Scene
         Resources.Register("Prefabs/card/Medicine", medicine);
         var skill = Make(null, "Skill", 0, 0, typeof(CanvasGroup));
         var drag = skill.AddComponent<SkillDrag>();
+        drag.SkillIdex = 1;
         foreach (var name in new[] { "MoreGold", "violent", "wild", "ShoterSkill", "SwordSkill" }) Off(Make(skill.transform, name, 0, 0));
         drag.buyBtn = Off(Make(skill.transform, "buyBtn", 0, -60, typeof(Button)));
         Wire(drag.buyBtn, drag.BuyOnClick);

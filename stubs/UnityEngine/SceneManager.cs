@@ -228,6 +228,7 @@ namespace UnityEngine.SceneManagement
                 if (c is UI.Text text && text.text != "") sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
                 if (c is UI.Slider slider) sb.Append(" value=").Append(Math.Round(slider.value, 2));
                 if (c is UI.Image image && image.fillAmount < 1) sb.Append(" fill=").Append(Math.Round(image.fillAmount, 2));
+                if (c is AudioSource audio && audio.played.Count > 0) sb.Append(" played=").Append(audio.played[^1].name);
             }
             sb.AppendLine();
             foreach (var child in t.children) Print(child, depth + 1, sb);

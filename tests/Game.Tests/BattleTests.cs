@@ -66,7 +66,9 @@ public class BattleTests
         Play.Wait(4);
         Assert.InRange(model.Find("look1").GetComponent<Animator>().triggers.Count, 7, 8);
         // Crit damage at level 1 is 50.
-        Assert.All(Play.Texts("Canvas/Boss"), t => Assert.Equal("-50@", t));
+        var hits = Play.Texts("Canvas/Boss");
+        Assert.NotEmpty(hits);
+        Assert.All(hits, t => Assert.Equal("-50@", t));
     }
 
     [Fact]

@@ -44,6 +44,20 @@ public class CardTests
     }
 
     [Fact]
+    public void SkillCardLeftAtThePrefabValueIsTheViolentCardAndStartsTheSpeedBuffOnce()
+    {
+        Play.Start(Play.Save(1000, 2, (3, 0, 1, 1)));
+        var card = Deal("Canvas/Refreshcard1", c => c.GetComponent<SkillDrag>() != null);
+        Play.Wait(0.1f);
+        Assert.True(card.transform.Find("violent").gameObject.activeSelf);
+        EventSystem.Drag(card, Play.Find("Canvas/Player/3"));
+        Assert.True(UIManager.IsAttackSpeed);
+        Assert.NotNull(Play.Find("Canvas/Player/3").transform.GetChild(0).Find("violent(Clone)"));
+        EventSystem.Drag(card, Play.Find("Canvas/Player/3"));
+        Assert.Equal("请稍后使用", Play.Prompt());
+    }
+
+    [Fact]
     public void HeroCardPortraitFollowsTheHeroLevel()
     {
         Play.Start(Play.Save(1000, 2, (2, 0, 25, 1)));
