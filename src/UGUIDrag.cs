@@ -235,7 +235,7 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                     // IsHeroUp lets each card deploy only once.
                     if (IsHeroUp==false)
                     {
-                        if (UIManager.Gold > 50)
+                        if (UIManager.Gold >= 200)
                         {
                             // The clone is parented to the slot and becomes the deployed hero
                             // instead of being destroyed.

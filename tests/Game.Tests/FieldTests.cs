@@ -21,7 +21,7 @@ public class FieldTests
     }
 
     [Fact]
-    public void DeployIsRefusedWithoutChargeForADeployedCardATakenSlotNoTargetAFullFieldOrGoldOf50()
+    public void DeployIsRefusedWithoutChargeForADeployedCardATakenSlotNoTargetAFullFieldOrGoldBelow200()
     {
         Play.Start(Play.Save(1000, 2, (3, 0, 1, 1)));
         Play.Drag("Canvas/UI/sword", "Canvas/Player/5");
@@ -36,11 +36,11 @@ public class FieldTests
         Assert.Equal("通过第10关。可以让他帮你战斗哦！", Play.Prompt());
         Assert.Equal(0, Play.Find("Canvas/Player/6").transform.childCount);
         Assert.Equal("800", Play.Gold);
-        Play.Start(Play.Save(50, 2));
+        Play.Start(Play.Save(199, 2));
         Play.Drag("Canvas/UI/sword", "Canvas/Player/5");
         Assert.Equal("金币不足", Play.Prompt());
         Assert.Equal(0, Play.Find("Canvas/Player/5").transform.childCount);
-        Assert.Equal("50", Play.Gold);
+        Assert.Equal("199", Play.Gold);
     }
 
     [Fact]
