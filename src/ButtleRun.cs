@@ -8,6 +8,7 @@ public class ButtleRun : MonoBehaviour {
     public GameObject arrow;
     public GameObject huo;
     bool IsHaveAttack = false;
+    Vector3 endPos;
     // Use this for initialization
 	void Start () {
         if (MonsterPos!=null)
@@ -17,6 +18,7 @@ public class ButtleRun : MonoBehaviour {
             // The arrow is rotated to face the monster before it flies there in a straight line
             // over 0.3 seconds.
             transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
+            endPos = MonsterPos.position;
             transform.DOMove(MonsterPos.position, 0.3f).SetEase(Ease.Linear);
             StartCoroutine(cutTime(1));
         }
@@ -27,9 +29,9 @@ public class ButtleRun : MonoBehaviour {
 	}
     private void Update()
     {
-        // The hit shows only once the tween has reached the exact target position, and it shows
-        // only once.
-        if(!IsHaveAttack&&transform.position==MonsterPos.position)
+        // The hit shows only once the tween has reached the exact position it was aimed at, and it
+        // shows only once.
+        if(!IsHaveAttack&&transform.position==endPos)
         {
             arrow.SetActive(false);
             huo.SetActive(true);

@@ -9,6 +9,7 @@ public class bottlerun : MonoBehaviour {
     public GameObject arrow;
     public GameObject huo;
     bool IsHaveAttack = false;
+    Vector3 endPos;
     // Use this for initialization
     void Start()
     {
@@ -18,6 +19,7 @@ public class bottlerun : MonoBehaviour {
             float angle = Mathf.Atan2(dir.y, dir.x) * 180 / Mathf.PI;
             // This arcs 200 units high in a single jump lasting 0.5 seconds. The angle computed
             // above is not applied.
+            endPos = MonsterPos.position;
             transform.DOJump(MonsterPos.position, 200, 1, 0.5f);
             StartCoroutine(cutTime(1));
         }
@@ -28,9 +30,9 @@ public class bottlerun : MonoBehaviour {
     }
     private void Update()
     {
-        // Exact position equality works because the tween ends precisely on the target. The impact
-        // fire is shown only once.
-        if(!IsHaveAttack&&transform.position==MonsterPos.position)
+        // Exact position equality works because the tween ends precisely where it was aimed. The
+        // impact fire is shown only once.
+        if(!IsHaveAttack&&transform.position==endPos)
         {
             arrow.SetActive(false);
             huo.SetActive(true);

@@ -1,3 +1,4 @@
+using DG.Tweening;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -146,6 +147,40 @@ public class BattleTests
         Play.Click("Canvas/UI/MoreGoldImg");
         Assert.True(Play.Until(() => Play.Gold != "0", 3));
         Assert.Equal("60", Play.Gold);
+    }
+
+    [Fact]
+    public void ProjectilesBurstWhereTheyWereAimedAndOneWithoutATargetGoesQuietly()
+    {
+        Play.Start(Play.Save(0, 1));
+        Assert.True(Play.Until(() => BossController.AllMonster.Count > 0, 1));
+        var monster = BossController.AllMonster[0].transform;
+        var arrow = Shoot<ButtleRun>("arrow");
+        var bottle = Shoot<bottlerun>("bottle");
+        arrow.MonsterPos = bottle.MonsterPos = monster;
+        var stray = Shoot<ButtleRun>("arrow");
+        var errors = new System.IO.StringWriter();
+        var stderr = System.Console.Error;
+        System.Console.SetError(errors);
+        try
+        {
+            Play.Wait(0.1f);
+            // The monster moves off while they fly, as a boss does when its time runs out.
+            monster.DOLocalMoveY(1500, 0.3f);
+            Play.Wait(0.5f);
+        }
+        finally { System.Console.SetError(stderr); }
+        Assert.True(arrow.huo.activeSelf);
+        Assert.True(bottle.huo.activeSelf);
+        Assert.True(stray == null);
+        Assert.Equal("", errors.ToString());
+    }
+
+    static T Shoot<T>(string name) where T : Component
+    {
+        var shot = (GameObject)Object.Instantiate(Resources.Load("Prefabs/buttle/" + name));
+        shot.transform.SetParent(PlayerController.Instance.AllButtle);
+        return shot.GetComponent<T>();
     }
 
     [Fact]
