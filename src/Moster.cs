@@ -100,9 +100,7 @@ public class Moster : MonoBehaviour
                         Text clone = Instantiate(CritReduceHp.GetComponent<Text>());
                         clone.transform.SetParent(transform);
                         clone.transform.localPosition = Vector3.zero;
-                        // Only the displayed number is doubled here; HP is reduced by the plain
-                        // damage.
-                        clone.text = "-" + UIManager.Instance.GoldShow(damage * 2) + "@";
+                        clone.text = "-" + UIManager.Instance.GoldShow(damage) + "@";
                         damages.Add(clone);
                     }
                     else if (_bool)
@@ -130,7 +128,7 @@ public class Moster : MonoBehaviour
                         Text clone = Instantiate(CritReduceHp.GetComponent<Text>());
                         clone.transform.SetParent(transform);
                         clone.transform.localPosition = Vector3.zero;
-                        clone.text = "-" + UIManager.Instance.GoldShow(damage * 2) + "@";
+                        clone.text = "-" + UIManager.Instance.GoldShow(damage) + "@";
                         damages.Add(clone);
                     }
                     else if (_bool)
@@ -178,6 +176,7 @@ public class Moster : MonoBehaviour
                     }
                 }
                 // Runs on every hit, including the killing one.
+                if (anim != null)
                 anim.SetTrigger("ByAttack");
                 AudioManger.Instance.AudioPlay(5);
                 GoldDrop();

@@ -108,7 +108,7 @@ public class hero : MonoBehaviour
                         Transform _transform = BossController.AllMonster[monsterId].transform;
                         // Damage is dealt at once. The effect below only shows it and appears
                         // about 0.3 s later.
-                        GameObject.Find("Boss").GetComponent<BossController>().Damage(IsCritAttack, monsterId, attecknumber);
+                        GameObject.Find("Boss").GetComponent<BossController>().Damage(IsCritAttack, monsterId, attecknumber * userviolentcard);
                         StartCoroutine(ButtleCttime(1, 2f, _transform));
                     }
                     else if (IsMen == 0)
@@ -127,7 +127,7 @@ public class hero : MonoBehaviour
                         creatbuttle = UIManager.HeroLvelUpGold[PlayerController.SwordTop].swordmen_s / 100f;
                         int monsterId = UnityEngine.Random.Range(0, BossController.AllMonster.Count);
                         Transform _transform = BossController.AllMonster[monsterId].transform;
-                        GameObject.Find("Boss").GetComponent<BossController>().Damage(IsCritAttack, monsterId, attecknumber);
+                        GameObject.Find("Boss").GetComponent<BossController>().Damage(IsCritAttack, monsterId, attecknumber * userviolentcard);
                         StartCoroutine(ButtleCttime(0, 2f, _transform));
                     }
                     else if (IsMen == 2)
@@ -150,7 +150,7 @@ public class hero : MonoBehaviour
                             creatbuttle = UIManager.HeroLvelUpGold[PlayerController.MageTop].mage_s / 100f;
                             int monsterId = UnityEngine.Random.Range(0, BossController.AllMonster.Count);
                             Transform _transform = BossController.AllMonster[monsterId].transform;
-                            GameObject.Find("Boss").GetComponent<BossController>().Damage(IsCritAttack, monsterId, attecknumber);
+                            GameObject.Find("Boss").GetComponent<BossController>().Damage(IsCritAttack, monsterId, attecknumber * userviolentcard);
                             StartCoroutine(ButtleCttime(3, 2f, _transform));
                         }
                         else
@@ -169,7 +169,7 @@ public class hero : MonoBehaviour
                             creatbuttle = UIManager.HeroLvelUpGold[PlayerController.MageTop].mage_s / 100f;
                             int monsterId = UnityEngine.Random.Range(0, BossController.AllMonster.Count);
                             Transform _transform = BossController.AllMonster[monsterId].transform;
-                            GameObject.Find("Boss").GetComponent<BossController>().Damage(IsCritAttack, monsterId, attecknumber);
+                            GameObject.Find("Boss").GetComponent<BossController>().Damage(IsCritAttack, monsterId, attecknumber * userviolentcard);
                             StartCoroutine(ButtleCttime(2, 3f, _transform));
                         }
                     }
@@ -189,7 +189,7 @@ public class hero : MonoBehaviour
                         creatbuttle = UIManager.HeroLvelUpGold[PlayerController.AlchemistTop].alchemist_s / 100f;
                         int monsterId = UnityEngine.Random.Range(0, BossController.AllMonster.Count);
                         Transform _transform = BossController.AllMonster[monsterId].transform;
-                        GameObject.Find("Boss").GetComponent<BossController>().Damage(IsCritAttack, monsterId, attecknumber);
+                        GameObject.Find("Boss").GetComponent<BossController>().Damage(IsCritAttack, monsterId, attecknumber * userviolentcard);
                         StartCoroutine(ButtleCttime(4, 3f, _transform));
                     }
                     else if (IsMen == 4)
@@ -208,7 +208,7 @@ public class hero : MonoBehaviour
                         creatbuttle = UIManager.HeroLvelUpGold[PlayerController.AssassinTop].thieves_s / 100f;
                         int monsterId = UnityEngine.Random.Range(0, BossController.AllMonster.Count);
                         Transform _transform = BossController.AllMonster[monsterId].transform;
-                        GameObject.Find("Boss").GetComponent<BossController>().Damage(IsCritAttack, monsterId, attecknumber);
+                        GameObject.Find("Boss").GetComponent<BossController>().Damage(IsCritAttack, monsterId, attecknumber * userviolentcard);
                         StartCoroutine(ButtleCttime(5, 2f, _transform));
                     }
                     // The timer resets only after an attack, so extra time past the interval is
@@ -591,7 +591,7 @@ public class hero : MonoBehaviour
     //攻击卡使用模块
     public void useviolent()
     {
-        // Card damage is level × 2 × 2, so level 30 gives 120. It lasts until the shared 15-unit
+        // The card doubles the damage of every attack (userviolentcard 2) until the shared 15-unit
         // countdown reaches 0.
         if (userviolentcard <= 1)
         {

@@ -139,12 +139,15 @@ public class BattleTests
         Assert.Equal("0/10 波", Play.Text("Canvas/UI/levelSlider/Text"));
     }
 
-    [Fact]
-    public void MoreGoldDoublesWhatHitsPay()
+    [Theory]
+    [InlineData("MoreGoldImg")]
+    [InlineData("AtteckImg")]
+    public void MoreGoldAndTheAttackBuffDoubleWhatHitsPay(string buff)
     {
+        // The attack buff doubles the hit itself: 60 of the monster's 90 HP.
         Play.Start(Play.Save(0, 3, (7, 1, 2, 1)));
         UIManager.HeroLvelUpGold[2].shoter_v = 0;
-        Play.Click("Canvas/UI/MoreGoldImg");
+        Play.Click("Canvas/UI/" + buff);
         Assert.True(Play.Until(() => Play.Gold != "0", 3));
         Assert.Equal("60", Play.Gold);
     }
