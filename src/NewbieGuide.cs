@@ -92,7 +92,8 @@ public class NewbieGuide : MonoBehaviour {
                 nextTimer = 0;
                 halo_1.SetActive(true);
                 // The halo first snaps back to its start position, then glides to halo_1 to point
-                // out the drop target.
+                // out the drop target; it starts again only once the last glide has ended.
+                if (!DOTween.IsTweening(halo.transform))
                 halo.transform.DOMove(_vector, 0).OnComplete(() => 
                 {
                     halo.transform.DOMove(halo_1.transform.position, 1);
@@ -135,6 +136,7 @@ public class NewbieGuide : MonoBehaviour {
                 nextTimer = 0;
                 halo_1.SetActive(true);
                 halo.SetActive(true);
+                if (!DOTween.IsTweening(halo.transform))
                 halo.transform.DOMove(_vector, 0).OnComplete(() =>
                 {
                     halo.transform.DOMove(halo_1.transform.position, 1);

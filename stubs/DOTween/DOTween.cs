@@ -118,6 +118,9 @@ namespace DG.Tweening
 
         public static Sequence Sequence() => Add(new Sequence());
 
+        /// <summary>True while a tween on that target has not completed.</summary>
+        public static bool IsTweening(object targetOrId) => tweens.Exists(t => t.target == targetOrId && !t.completed);
+
         public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration) =>
             Create(getter, setter, (s, e) => Lerp(s, endValue, e), duration, null);
 

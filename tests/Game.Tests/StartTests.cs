@@ -54,6 +54,9 @@ public class StartTests
         Assert.Equal(1, Play.Find("Canvas/Player/0").GetComponent<Image>().color.a);
         Play.Wait(10);
         Assert.True(Play.Find(Guide + "/halo_1").activeSelf);
+        // The halo glides all the way to halo_1, over and over.
+        var halo = Play.Find(Guide + "/halo").transform;
+        Assert.True(Play.Until(() => halo.position == Play.Find(Guide + "/halo_1").transform.position, 1.2f));
         Play.Drag("Canvas/UI/sword", "Canvas/Player/7");
         Play.Wait(0.6f);
         Assert.Equal("400", Play.Gold);
