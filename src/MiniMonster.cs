@@ -87,7 +87,8 @@ public class MiniMonster : MonoBehaviour
         {
             yield return new WaitForSeconds(0.5f);
             timer -= 1;
-            if (timer == 0)
+            // A hit that lands after the monster has died does nothing.
+            if (timer == 0 && SurHp > 0)
             {
                 // A hit that only equals the remaining HP still counts as a kill; gold is capped
                 // at the HP that was left.
@@ -124,6 +125,7 @@ public class MiniMonster : MonoBehaviour
                     BossController.AllMonster.Remove(gameObject);
                     StartCoroutine(Cuttime(1f));
                 }
+                if (anim != null)
                 anim.SetTrigger("ByAttack");
                 GoldDrop();
             }

@@ -191,10 +191,9 @@ public class swordsmen : MonoBehaviour
 
     void Update()
     {
-        // A dot shows only when gold is strictly greater than the cost and the unlock level is
-        // reached. The click handler buys when gold equals the cost, so at exactly the cost the
-        // dot stays hidden but the purchase still goes through.
-        if (UIManager.Gold > UIManager.SkilllevelUpGold[damage].damage && level >= 5)
+        // A dot shows when gold covers the cost, as the click handler requires, and the unlock
+        // level is reached.
+        if (UIManager.Gold >= UIManager.SkilllevelUpGold[damage].damage && level >= 5)
         {
             remind_1.SetActive(true);
         }
@@ -203,7 +202,7 @@ public class swordsmen : MonoBehaviour
             remind_1.SetActive(false);
 
         }
-        if (UIManager.Gold > UIManager.SkilllevelUpGold[PctDamage].PctDamage && level >= 10)
+        if (UIManager.Gold >= UIManager.SkilllevelUpGold[PctDamage].PctDamage && level >= 10)
         {
             remind_2.SetActive(true);
 
@@ -213,7 +212,7 @@ public class swordsmen : MonoBehaviour
             remind_2.SetActive(false);
 
         }
-        if (UIManager.Gold > UIManager.SkilllevelUpGold[crit].crit && level >= 15)
+        if (UIManager.Gold >= UIManager.SkilllevelUpGold[crit].crit && level >= 15)
         {
             remind_3.SetActive(true);
 
@@ -222,7 +221,7 @@ public class swordsmen : MonoBehaviour
         {
             remind_3.SetActive(false);
         }
-        if (UIManager.Gold > UIManager.SkilllevelUpGold[PctCrit].PctCrit && level >= 20)
+        if (UIManager.Gold >= UIManager.SkilllevelUpGold[PctCrit].PctCrit && level >= 20)
         {
             remind_4.SetActive(true);
 
@@ -232,7 +231,7 @@ public class swordsmen : MonoBehaviour
             remind_4.SetActive(false);
 
         }
-        if (UIManager.Gold > UIManager.SkilllevelUpGold[PctSkill].skill && level >= 35)
+        if (UIManager.Gold >= UIManager.SkilllevelUpGold[PctSkill].skill && level >= 35)
         {
             remind_5.SetActive(true);
 
