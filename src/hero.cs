@@ -489,13 +489,13 @@ public class hero : MonoBehaviour
             while (timer >= 0)
             {
                 yield return new WaitForSeconds(0.1f);
-                if (timer == 0)
+                if (timer == 0 && _transform != null)
                 {
                     GameObject obj = Instantiate(Resources.Load("Prefabs/buttle/SwordMenAtteck")) as GameObject;
                     obj.transform.SetParent(PlayerController.Instance.AllButtle);
-                    // Slash effects appear at the target and are removed after a set time.
-                    // Projectiles start near the hero and are handed the target's transform to fly
-                    // to.
+                    // Slash effects appear at the target and are removed after a set time; a
+                    // target destroyed meanwhile gets none. Projectiles start near the hero and
+                    // are handed the target's transform to fly to.
                     obj.transform.position = _transform.position;
                     StartCoroutine(effecttime(1, obj));
                     AudioManger.Instance.AudioPlay(0);
@@ -576,7 +576,7 @@ public class hero : MonoBehaviour
             while (timer >= 0)
             {
                 yield return new WaitForSeconds(0.1f);
-                if (timer == 0)
+                if (timer == 0 && _transform != null)
                 {
                     GameObject obj = Instantiate(Resources.Load("Prefabs/buttle/AssassinAtteck")) as GameObject;
                     obj.transform.SetParent(PlayerController.Instance.AllButtle);
