@@ -173,7 +173,7 @@ public class PlayerController : MonoBehaviour
         // later entries shift and one can be skipped.
         for (int j = 0; j < BossController.AllMonster.Count; j++)
         {
-            BossController.AllMonster[j].GetComponent<Moster>().Damage(true, (double)damage_);
+            BossController.AllMonster[j].GetComponent<Moster>().Damage(true, damage_);
         }
     }
     AudioManger.Instance.AudioPlay(10);
@@ -201,7 +201,7 @@ public class PlayerController : MonoBehaviour
         {
             for (int j = 0; j < BossController.AllMonster.Count; j++)
             {
-                BossController.AllMonster[j].GetComponent<Moster>().Damage(true, (double)damage_);
+                BossController.AllMonster[j].GetComponent<Moster>().Damage(true, damage_);
             }
         }
         AudioManger.Instance.AudioPlay(11);
@@ -229,7 +229,7 @@ public class PlayerController : MonoBehaviour
         {
             for (int j = 0; j < BossController.AllMonster.Count; j++)
             {
-                BossController.AllMonster[j].GetComponent<Moster>().Damage(true, (double)damage_);
+                BossController.AllMonster[j].GetComponent<Moster>().Damage(true, damage_);
             }
         }
         AudioManger.Instance.AudioPlay(12);
@@ -254,7 +254,7 @@ public class PlayerController : MonoBehaviour
         for (int j = 0; j < BossController.AllMonster.Count; j++)
         {
             // A single hit scaled by 10. With damage_ = 3, each monster takes 30.
-            BossController.AllMonster[j].GetComponent<Moster>().Damage(true, (double)damage_ * 10);
+            BossController.AllMonster[j].GetComponent<Moster>().Damage(true, damage_ * 10);
         }
         AudioManger.Instance.AudioPlay(13);
     }
@@ -281,7 +281,7 @@ public class PlayerController : MonoBehaviour
         {
             for (int j = 0; j < BossController.AllMonster.Count; j++)
             {
-                BossController.AllMonster[j].GetComponent<Moster>().Damage(true, (double)damage_ * i);
+                BossController.AllMonster[j].GetComponent<Moster>().Damage(true, damage_ * i);
             }
         }
         AudioManger.Instance.AudioPlay(14);

@@ -162,7 +162,7 @@ public class UIManager : MonoBehaviour
         // A zero-length DOScale snaps the scale to 0.8 before the punch, so repeated taps start
         // from the same size.
         SkillShow.transform.DOScale(0.8f, 0f);
-        SkillShow.transform.DOPunchScale(((Vector2)(new Vector2(0.7f, 0.7f))), 0.3f, 10, 1f);
+        SkillShow.transform.DOPunchScale(new Vector2(0.7f, 0.7f), 0.3f, 10, 1f);
         SkillShow.transform.Find("Text").GetComponent<Text>().text = str;
     }
 
@@ -469,7 +469,7 @@ public class UIManager : MonoBehaviour
     {
         allCard = new List<HeroLevel>();
         TextAsset a = Resources.Load<TextAsset>("Json/gold");
-        string b = ((TextAsset)a).text;
+        string b = a.text;
         JsonData c = JsonMapper.ToObject(b);
         allCard = JsonMapper.ToObject<List<HeroLevel>>(c.ToJson());
         for (int i = 0; i < allCard.Count; i++)
@@ -487,7 +487,7 @@ public class UIManager : MonoBehaviour
     {
         allSkillLevel = new List<SkillLevel>();
         TextAsset a = Resources.Load<TextAsset>("Json/needGold");
-        string b = ((TextAsset)a).text;
+        string b = a.text;
         JsonData c = JsonMapper.ToObject(b);
         allSkillLevel = JsonMapper.ToObject<List<SkillLevel>>(c.ToJson());
         for (int i = 0; i < allSkillLevel.Count; i++)
@@ -503,7 +503,7 @@ public class UIManager : MonoBehaviour
     {
         bossHp = new List<BossHp>();
         TextAsset a = Resources.Load<TextAsset>("Json/BossHp");
-        string b = ((TextAsset)a).text;
+        string b = a.text;
         JsonData c = JsonMapper.ToObject(b);
         bossHp = JsonMapper.ToObject<List<BossHp>>(c.ToJson());
         foreach (var item in bossHp)
@@ -521,7 +521,7 @@ public class UIManager : MonoBehaviour
     {
         heroskill = new List<Skill>();
         TextAsset a = Resources.Load<TextAsset>("Json/Skill");
-        string b = ((TextAsset)a).text;
+        string b = a.text;
         JsonData c = JsonMapper.ToObject(b);
         heroskill = JsonMapper.ToObject<List<Skill>>(c.ToJson());
         for (int i = 0; i < heroskill.Count; i++)
@@ -538,7 +538,7 @@ public class UIManager : MonoBehaviour
     {
         mosterPosList = new List<mosterPos>();
         TextAsset a = Resources.Load<TextAsset>("Json/moster");
-        string b = ((TextAsset)a).text;
+        string b = a.text;
         JsonData c = JsonMapper.ToObject(b);
         mosterPosList = JsonMapper.ToObject<List<mosterPos>>(c.ToJson());
         for (int i = 0; i < mosterPosList.Count; i++)
@@ -576,7 +576,7 @@ public class UIManager : MonoBehaviour
         PromptImgTime = 2;
         PromptImg.SetActive(true);
         PromptImg.transform.DOScale(0.8f, 0f);
-        PromptImg.transform.DOPunchScale(((Vector2)(new Vector2(0.8f, 0.8f))), 0.3f, 10, 1f);
+        PromptImg.transform.DOPunchScale(new Vector2(0.8f, 0.8f), 0.3f, 10, 1f);
         PromptImg.transform.Find("Text").GetComponent<Text>().text = str;
     }
 
