@@ -446,18 +446,15 @@ public class UIManager : MonoBehaviour
         }
         else if (goldNumber >= 1000 && goldNumber < 1000000)
         {
-            double a = goldNumber / 1000;
-            GoldStr = Math.Round(a, 2) + "K";
+            GoldStr = Math.Round(goldNumber / 1000, 2) + "K";
         }
         else if (goldNumber >= 1000000 && goldNumber < 1000000000)
         {
-            double b = goldNumber / 1000000;
-            GoldStr = Math.Round(b, 2) + "W";
+            GoldStr = Math.Round(goldNumber / 1000000, 2) + "W";
         }
         else
         {
-            double c = goldNumber / 1000000000;
-            GoldStr = Math.Round(c, 2) + "E";
+            GoldStr = Math.Round(goldNumber / 1000000000, 2) + "E";
         }
         return GoldStr;
     }
@@ -468,10 +465,9 @@ public class UIManager : MonoBehaviour
     public void LoadGoldJson()
     {
         allCard = new List<HeroLevel>();
-        TextAsset a = Resources.Load<TextAsset>("Json/gold");
-        string b = a.text;
-        JsonData c = JsonMapper.ToObject(b);
-        allCard = JsonMapper.ToObject<List<HeroLevel>>(c.ToJson());
+        TextAsset textAsset = Resources.Load<TextAsset>("Json/gold");
+        JsonData jsonData = JsonMapper.ToObject(textAsset.text);
+        allCard = JsonMapper.ToObject<List<HeroLevel>>(jsonData.ToJson());
         for (int i = 0; i < allCard.Count; i++)
         {
             // Keys start at 1 so that a hero level can be used directly as the key. Row 0 of
@@ -486,10 +482,9 @@ public class UIManager : MonoBehaviour
     public void LoadNeedGoldJson()
     {
         allSkillLevel = new List<SkillLevel>();
-        TextAsset a = Resources.Load<TextAsset>("Json/needGold");
-        string b = a.text;
-        JsonData c = JsonMapper.ToObject(b);
-        allSkillLevel = JsonMapper.ToObject<List<SkillLevel>>(c.ToJson());
+        TextAsset textAsset = Resources.Load<TextAsset>("Json/needGold");
+        JsonData jsonData = JsonMapper.ToObject(textAsset.text);
+        allSkillLevel = JsonMapper.ToObject<List<SkillLevel>>(jsonData.ToJson());
         for (int i = 0; i < allSkillLevel.Count; i++)
         {
             SkilllevelUpGold.Add(i + 1, allSkillLevel[i]);
@@ -502,10 +497,9 @@ public class UIManager : MonoBehaviour
     public void LoadBossHpJson()
     {
         bossHp = new List<BossHp>();
-        TextAsset a = Resources.Load<TextAsset>("Json/BossHp");
-        string b = a.text;
-        JsonData c = JsonMapper.ToObject(b);
-        bossHp = JsonMapper.ToObject<List<BossHp>>(c.ToJson());
+        TextAsset textAsset = Resources.Load<TextAsset>("Json/BossHp");
+        JsonData jsonData = JsonMapper.ToObject(textAsset.text);
+        bossHp = JsonMapper.ToObject<List<BossHp>>(jsonData.ToJson());
         foreach (var item in bossHp)
         {
             // Keyed by the bossLevel field, not by row order. A repeated bossLevel in BossHp.json
@@ -520,10 +514,9 @@ public class UIManager : MonoBehaviour
     public void LoadHeroSkillJson()
     {
         heroskill = new List<Skill>();
-        TextAsset a = Resources.Load<TextAsset>("Json/Skill");
-        string b = a.text;
-        JsonData c = JsonMapper.ToObject(b);
-        heroskill = JsonMapper.ToObject<List<Skill>>(c.ToJson());
+        TextAsset textAsset = Resources.Load<TextAsset>("Json/Skill");
+        JsonData jsonData = JsonMapper.ToObject(textAsset.text);
+        heroskill = JsonMapper.ToObject<List<Skill>>(jsonData.ToJson());
         for (int i = 0; i < heroskill.Count; i++)
         {
             // Unlike the gold tables, skills and monster positions are keyed from 0.
@@ -537,10 +530,9 @@ public class UIManager : MonoBehaviour
     public void LoadMosterJson()
     {
         mosterPosList = new List<mosterPos>();
-        TextAsset a = Resources.Load<TextAsset>("Json/moster");
-        string b = a.text;
-        JsonData c = JsonMapper.ToObject(b);
-        mosterPosList = JsonMapper.ToObject<List<mosterPos>>(c.ToJson());
+        TextAsset textAsset = Resources.Load<TextAsset>("Json/moster");
+        JsonData jsonData = JsonMapper.ToObject(textAsset.text);
+        mosterPosList = JsonMapper.ToObject<List<mosterPos>>(jsonData.ToJson());
         for (int i = 0; i < mosterPosList.Count; i++)
         {
             mosterPosDic.Add(i, mosterPosList[i]);
