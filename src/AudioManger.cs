@@ -39,10 +39,10 @@ public class AudioManger : MonoBehaviour {
     /// <summary> 
     /// 播放音效 
     /// </summary> 
-    /// <param name="a">音效序号</param> 
-    public void AudioPlay(int a)
+    /// <param name="index">音效序号</param> 
+    public void AudioPlay(int index)
     {
-        _audioClip = allSourse[a];
+        _audioClip = allSourse[index];
         _audioSource.PlayOneShot(_audioClip);
     }
 }

@@ -47,14 +47,14 @@ public class BossController : MonoBehaviour {
     /// <summary>
     /// 攻击伤害方式
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="monsterIndex"></param>
     /// <param name="damage"></param>
-    public void Damage(bool _bool,int a,float damage)
+    public void Damage(bool isCrit,int monsterIndex,float damage)
     {
-        // Only the count is checked, so a must still be below AllMonster.Count.
+        // Only the count is checked, so monsterIndex must still be below AllMonster.Count.
         if(AllMonster.Count>0)
         {
-            AllMonster[a].transform.GetComponent<Moster>().Damage(_bool, damage);
+            AllMonster[monsterIndex].transform.GetComponent<Moster>().Damage(isCrit, damage);
         }
     }
     private void Update()

@@ -70,11 +70,11 @@ public class Moster : MonoBehaviour
         }
     }
     //怪物受到伤害
-    public void Damage(bool _bool, double damage)
+    public void Damage(bool isCrit, double damage)
     {
-        StartCoroutine(CuttimeDamage(1, damage, _bool));
+        StartCoroutine(CuttimeDamage(1, damage, isCrit));
     }
-    IEnumerator CuttimeDamage(float timer, double damage, bool _bool)
+    IEnumerator CuttimeDamage(float timer, double damage, bool isCrit)
     {
         while (timer >= 0)
         {
@@ -103,7 +103,7 @@ public class Moster : MonoBehaviour
                         clone.text = "-" + UIManager.Instance.GoldShow(damage) + "@";
                         damages.Add(clone);
                     }
-                    else if (_bool)
+                    else if (isCrit)
                     {
                         Text clone = Instantiate(CritReduceHp.GetComponent<Text>());
                         clone.transform.SetParent(transform);
@@ -131,7 +131,7 @@ public class Moster : MonoBehaviour
                         clone.text = "-" + UIManager.Instance.GoldShow(damage) + "@";
                         damages.Add(clone);
                     }
-                    else if (_bool)
+                    else if (isCrit)
                     {
                         Text clone = Instantiate(CritReduceHp.GetComponent<Text>());
                         clone.transform.SetParent(transform);

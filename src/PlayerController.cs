@@ -332,10 +332,10 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs the damage half of a skill after the delay. a selects the skill: 0 sword, 1 shooter, 2
+    /// Runs the damage half of a skill after the delay. skill selects it: 0 sword, 1 shooter, 2
     /// mage, 3 alchemist, 4 assassin. Any other value does nothing.
     /// </summary>
-    IEnumerator SKillTime(float timer, int a, Transform _transform)
+    IEnumerator SKillTime(float timer, int skill, Transform _transform)
     {
         while (timer >= 0)
         {
@@ -343,23 +343,23 @@ public class PlayerController : MonoBehaviour
             timer--;
             if (timer == 0)
             {
-                if (a == 0)
+                if (skill == 0)
                 {
                     Sword(_transform);
                 }
-                else if (a == 1)
+                else if (skill == 1)
                 {
                     Shoter(_transform);
                 }
-                else if (a == 2)
+                else if (skill == 2)
                 {
                     mage(_transform);
                 }
-                else if (a == 3)
+                else if (skill == 3)
                 {
                     Alchemist(_transform);
                 }
-                else if (a == 4)
+                else if (skill == 4)
                 {
                     Assassin(_transform);
                 }

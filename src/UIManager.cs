@@ -147,9 +147,9 @@ public class UIManager : MonoBehaviour
     }
 
     //英雄脚下UI显示
-    public void HeroUpPrompt(string aa)
+    public void HeroUpPrompt(string spriteName)
     {
-        HeroUp.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("heroUp/" + aa);
+        HeroUp.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("heroUp/" + spriteName);
         // The banner slides to local x 0 from wherever the last close left it.
         HeroUp.SetActive(true);
         HeroUp.transform.DOLocalMoveX(0, 0.5f);
@@ -167,11 +167,11 @@ public class UIManager : MonoBehaviour
     }
 
     //金币数值更改
-    public void MyGold(int a, int numbr)
+    public void MyGold(int operation, int numbr)
     {
-        // a == 0 adds and any other value subtracts. Nothing here checks that Gold stays above
+        // operation 0 adds and any other value subtracts. Nothing here checks that Gold stays above
         // zero.
-        if (a == 0)
+        if (operation == 0)
             Gold += numbr;
         else
             Gold -= numbr;

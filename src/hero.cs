@@ -385,30 +385,30 @@ public class hero : MonoBehaviour
         // goes above 1 if attacks keep coming before the skill is used, and the slider clamps it.
         heroquality.GetComponent<Slider>().value = (float)attackTimes / alltimes;
     }
-    public void SkillfreeOnClick(int a, Transform _transform)
+    public void SkillfreeOnClick(int heroType, Transform _transform)
     {
         AudioManger.Instance.AudioPlay(9);
-        if (a == 0)
+        if (heroType == 0)
         {
 
             PlayerController.Instance.SwordEffect(_transform);
         }
-        else if (a == 1)
+        else if (heroType == 1)
         {
             PlayerController.Instance.ShoterEffect(_transform);
 
         }
-        else if (a == 2)
+        else if (heroType == 2)
         {
             PlayerController.Instance.mageEffect(_transform);
 
         }
-        else if (a == 3)
+        else if (heroType == 3)
         {
             PlayerController.Instance.AlchemistEffect(_transform);
 
         }
-        else if (a == 4)
+        else if (heroType == 4)
         {
             PlayerController.Instance.AssassinEffect(_transform);
 
@@ -479,12 +479,12 @@ public class hero : MonoBehaviour
     }
     /// <summary>
     /// Waits (timer + 1) ticks of 0.1 s, then spawns the effect, so 2 gives 0.3 s and 3 gives 0.4
-    /// s. Here ismen is an effect index, not a hero type: 0 sword slash, 1 arrow, 2 and 3 mage, 4
+    /// s. effect picks the effect, not the hero type: 0 sword slash, 1 arrow, 2 and 3 mage, 4
     /// bottle, 5 assassin slash.
     /// </summary>
-    private IEnumerator ButtleCttime(int ismen, float timer, Transform _transform)
+    private IEnumerator ButtleCttime(int effect, float timer, Transform _transform)
     {
-        if (ismen == 0)
+        if (effect == 0)
         {
             while (timer >= 0)
             {
@@ -503,7 +503,7 @@ public class hero : MonoBehaviour
                 timer--;
             }
         }
-        else if (ismen == 1)
+        else if (effect == 1)
         {
             while (timer >= 0)
             {
@@ -519,7 +519,7 @@ public class hero : MonoBehaviour
                 timer--;
             }
         }
-        else if (ismen == 2)
+        else if (effect == 2)
         {
             while (timer >= 0)
             {
@@ -537,7 +537,7 @@ public class hero : MonoBehaviour
                 timer--;
             }
         }
-        else if (ismen == 3)
+        else if (effect == 3)
         {
             while (timer >= 0)
             {
@@ -553,7 +553,7 @@ public class hero : MonoBehaviour
                 timer--;
             }
         }
-        else if (ismen == 4)
+        else if (effect == 4)
         {
             while (timer >= 0)
             {
@@ -571,7 +571,7 @@ public class hero : MonoBehaviour
             }
 
         }
-        else if (ismen == 5)
+        else if (effect == 5)
         {
             while (timer >= 0)
             {

@@ -923,19 +923,19 @@ public class swordsmen : MonoBehaviour
     /// Buttons 6, 7 and 8 show the hero's three skills from HeroSkill, indexed by IsMen. Any other
     /// value, including 9, shows the placeholder message.
     /// </summary>
-    public void Prompt(int a)
+    public void Prompt(int button)
     {
-        if (a == 6)
+        if (button == 6)
         {
             UIManager.Instance.SkillShowOnClick(UIManager.HeroSkill[IsMen].oneSkill);
 
         }
-        else if (a == 7)
+        else if (button == 7)
         {
             UIManager.Instance.SkillShowOnClick(UIManager.HeroSkill[IsMen].twoSkill);
 
         }
-        else if (a == 8)
+        else if (button == 8)
         {
             UIManager.Instance.SkillShowOnClick(UIManager.HeroSkill[IsMen].threeSkill);
 
