@@ -14,8 +14,8 @@ public class CardManger : MonoBehaviour
         {
             // Roll of 1..100: 2% hero 1, 2% hero 2, 66% Exp medicine, 20% power medicine, 10%
             // skill 3.
-            int ppranm= Random.Range(1, 101);
-            if (ppranm>0 && ppranm <= 2)
+            int roll= Random.Range(1, 101);
+            if (roll>0 && roll <= 2)
             {
                 GameObject hero = Instantiate(Resources.Load("Prefabs/card/hero"))as GameObject;
                 hero.transform.SetParent(transform);
@@ -23,28 +23,28 @@ public class CardManger : MonoBehaviour
                 HeroCard heroCard = hero.transform.GetComponent<HeroCard>();
                 heroCard.HeroId = 1;
             }
-            else if (ppranm > 2 && ppranm <= 4) {
+            else if (roll > 2 && roll <= 4) {
                 GameObject hero = Instantiate(Resources.Load("Prefabs/card/hero"))as GameObject;
                 hero.transform.SetParent(transform);
                 hero.transform.localPosition = Vector3.zero;
                 HeroCard heroCard = hero.transform.GetComponent<HeroCard>();
                 heroCard.HeroId = 2;
             }
-            else if (ppranm > 4 && ppranm <= 70)
+            else if (roll > 4 && roll <= 70)
             {
                 GameObject medicine = Instantiate(Resources.Load("Prefabs/card/Medicine"))as GameObject;
                 medicine.transform.SetParent(transform);
                 medicine.transform.localPosition = Vector3.zero;
                 medicine.transform.Find("Exp").gameObject.SetActive(true);
             }
-            else if (ppranm > 70 && ppranm <= 90)
+            else if (roll > 70 && roll <= 90)
             {
                 GameObject medicine = Instantiate(Resources.Load("Prefabs/card/Medicine"))as GameObject;
                 medicine.transform.SetParent(transform);
                 medicine.transform.localPosition = Vector3.zero;
                 medicine.transform.Find("power").gameObject.SetActive(true);
             }
-            else if (ppranm > 90 && ppranm <= 100)
+            else if (roll > 90 && roll <= 100)
             {
                 GameObject skill = Instantiate(Resources.Load("Prefabs/card/Skill"))as GameObject;
                 skill.transform.SetParent(transform);
@@ -57,22 +57,22 @@ public class CardManger : MonoBehaviour
         }
         else if (card > 800 && card <= 950) {
             // Roll of 1..100: 30% power, 60% Exp, 10% skill 2.
-            int ppranm = Random.Range(1, 101);
-            if (ppranm > 0 && ppranm <= 30)
+            int roll = Random.Range(1, 101);
+            if (roll > 0 && roll <= 30)
             {
                 GameObject medicine = Instantiate(Resources.Load("Prefabs/card/Medicine"))as GameObject;
                 medicine.transform.SetParent(transform);
                 medicine.transform.localPosition = Vector3.zero;
                 medicine.transform.Find("power").gameObject.SetActive(true);
             }
-            else if (ppranm > 30 && ppranm <= 90)
+            else if (roll > 30 && roll <= 90)
             {
                 GameObject medicine = Instantiate(Resources.Load("Prefabs/card/Medicine"))as GameObject;
                 medicine.transform.SetParent(transform);
                 medicine.transform.localPosition = Vector3.zero;
                 medicine.transform.Find("Exp").gameObject.SetActive(true);
             }
-            else if (ppranm > 90 && ppranm <= 100)
+            else if (roll > 90 && roll <= 100)
             {
                 GameObject skill = Instantiate(Resources.Load("Prefabs/card/Skill"))as GameObject;
                 skill.transform.SetParent(transform);
@@ -85,27 +85,27 @@ public class CardManger : MonoBehaviour
         {
             // Roll of 1..100: 50% Exp, 20% medicine with no child switched on here, 10% skill with
             // SkillIdex left at the prefab value, and 20% Exp.
-            int ppranm = Random.Range(1, 101);
-            if (ppranm > 0 && ppranm <= 50)
+            int roll = Random.Range(1, 101);
+            if (roll > 0 && roll <= 50)
             {
                 GameObject medicine = Instantiate(Resources.Load("Prefabs/card/Medicine"))as GameObject;
                 medicine.transform.SetParent(transform);
                 medicine.transform.localPosition = Vector3.zero;
                 medicine.transform.Find("Exp").gameObject.SetActive(true);
             }
-            else if (ppranm > 50 && ppranm <= 70)
+            else if (roll > 50 && roll <= 70)
             {
                 GameObject medicine = Instantiate(Resources.Load("Prefabs/card/Medicine"))as GameObject;
                 medicine.transform.SetParent(transform);
                 medicine.transform.localPosition = Vector3.zero;
             }
-            else if (ppranm > 70 && ppranm <= 80)
+            else if (roll > 70 && roll <= 80)
             {
                 GameObject skill = Instantiate(Resources.Load("Prefabs/card/Skill"))as GameObject;
                 skill.transform.SetParent(transform);
                 skill.transform.localPosition = Vector3.zero;
             }
-            else if (ppranm > 80 && ppranm <= 100)
+            else if (roll > 80 && roll <= 100)
             {
                 GameObject medicine = Instantiate(Resources.Load("Prefabs/card/Medicine"))as GameObject;
                 medicine.transform.SetParent(transform);
@@ -142,12 +142,12 @@ public class CardManger : MonoBehaviour
         {
             // Roll of 1..19. Values 10..19 (10 of 19) make hero 1 with its shoter child shown.
             // Otherwise HeroId and children stay as the prefab has them.
-            int ppranm = Random.Range(1, 20);
+            int roll = Random.Range(1, 20);
             GameObject hero= Instantiate(Resources.Load("Prefabs/card/hero"))as GameObject;
             hero.transform.SetParent(transform);
             hero.transform.localPosition = Vector3.zero;
             HeroCard heroCard = hero.transform.GetComponent<HeroCard>();
-            if (ppranm >= 10)
+            if (roll >= 10)
             {
                 heroCard.HeroId = 1;
                 hero.transform.Find("shoter").gameObject.SetActive(true);

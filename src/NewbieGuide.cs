@@ -14,7 +14,7 @@ public class NewbieGuide : MonoBehaviour {
     public GameObject halo;
     public GameObject halo_1;
     GameObject Boss;
-    Vector2 _vector;
+    Vector2 haloStart;
     private void Awake()
     {
         // A scene object named "Boss" must exist. Its BossController stays disabled until the last
@@ -24,7 +24,7 @@ public class NewbieGuide : MonoBehaviour {
     }
 
     void Start () {
-        _vector = halo.transform.position;
+        haloStart = halo.transform.position;
         BlackBg.SetActive(true);
         Promt.SetActive(true);
         BlackBg.transform.GetComponent<Image>().DOFade(0.3f, 0.5f);
@@ -94,7 +94,7 @@ public class NewbieGuide : MonoBehaviour {
                 // The halo first snaps back to its start position, then glides to halo_1 to point
                 // out the drop target; it starts again only once the last glide has ended.
                 if (!DOTween.IsTweening(halo.transform))
-                halo.transform.DOMove(_vector, 0).OnComplete(() => 
+                halo.transform.DOMove(haloStart, 0).OnComplete(() => 
                 {
                     halo.transform.DOMove(halo_1.transform.position, 1);
                 });
@@ -137,7 +137,7 @@ public class NewbieGuide : MonoBehaviour {
                 halo_1.SetActive(true);
                 halo.SetActive(true);
                 if (!DOTween.IsTweening(halo.transform))
-                halo.transform.DOMove(_vector, 0).OnComplete(() =>
+                halo.transform.DOMove(haloStart, 0).OnComplete(() =>
                 {
                     halo.transform.DOMove(halo_1.transform.position, 1);
                 });

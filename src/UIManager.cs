@@ -588,17 +588,17 @@ public class UIManager : MonoBehaviour
             {
                 // IsMen is the hero type and also the index into HeroAttribute. Stats are read
                 // from that shared panel, not from the placed model.
-                int ttid = PlayerController.Instance.ShotPos[i].GetChild(0).GetComponent<hero>().IsMen;
+                int heroType = PlayerController.Instance.ShotPos[i].GetChild(0).GetComponent<hero>().IsMen;
                 Allhero user = new Allhero()
                 {
                     pos = i,
-                    level = HeroAttribute[ttid].GetComponent<swordsmen>().level,
-                    ismen = HeroAttribute[ttid].GetComponent<swordsmen>().IsMen,
-                    damage = HeroAttribute[ttid].GetComponent<swordsmen>().damage,
-                    PctDamage = HeroAttribute[ttid].GetComponent<swordsmen>().PctDamage,
-                    crit = HeroAttribute[ttid].GetComponent<swordsmen>().crit,
-                    PctCrit = HeroAttribute[ttid].GetComponent<swordsmen>().PctCrit,
-                    PctSkill = HeroAttribute[ttid].GetComponent<swordsmen>().PctSkill,
+                    level = HeroAttribute[heroType].GetComponent<swordsmen>().level,
+                    ismen = HeroAttribute[heroType].GetComponent<swordsmen>().IsMen,
+                    damage = HeroAttribute[heroType].GetComponent<swordsmen>().damage,
+                    PctDamage = HeroAttribute[heroType].GetComponent<swordsmen>().PctDamage,
+                    crit = HeroAttribute[heroType].GetComponent<swordsmen>().crit,
+                    PctCrit = HeroAttribute[heroType].GetComponent<swordsmen>().PctCrit,
+                    PctSkill = HeroAttribute[heroType].GetComponent<swordsmen>().PctSkill,
                 };
                 save.allheroes.Add(user);
             }
@@ -745,8 +745,7 @@ public class UIManager : MonoBehaviour
             sr.Close();
             // A malformed or truncated file makes JsonMapper throw here inside Awake. Nothing here
             // catches that.
-            Save TempData = JsonMapper.ToObject<Save>(strJason);
-            SetGame(TempData);
+            SetGame(JsonMapper.ToObject<Save>(strJason));
         }
         else
         {

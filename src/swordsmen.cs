@@ -494,7 +494,7 @@ public class swordsmen : MonoBehaviour
         // Both sprites are reloaded on every call. Tiers are level below 25, 25 to 49, and 50 or
         // above.
         Image image = transform.GetComponent<Image>();
-        Image iamge1 = messagePanel.transform.Find("icon").GetComponent<Image>();
+        Image iconImage = messagePanel.transform.Find("icon").GetComponent<Image>();
         if (IsMen == 0)
         {
             // These statics hand the combat values to PlayerController; each hero type writes only
@@ -506,17 +506,17 @@ public class swordsmen : MonoBehaviour
             if (level < 25)
             {
                 image.sprite = Resources.Load<Sprite>("Sprite/sword_1");
-                iamge1.sprite = Resources.Load<Sprite>("Sprite/swordIcon_1");
+                iconImage.sprite = Resources.Load<Sprite>("Sprite/swordIcon_1");
             }
             else if (level >= 25 && level < 50)
             {
                 image.sprite = Resources.Load<Sprite>("Sprite/sword_2");
-                iamge1.sprite = Resources.Load<Sprite>("Sprite/swordIcon_2");
+                iconImage.sprite = Resources.Load<Sprite>("Sprite/swordIcon_2");
             }
             else
             {
                 image.sprite = Resources.Load<Sprite>("Sprite/sword_3");
-                iamge1.sprite = Resources.Load<Sprite>("Sprite/swordIcon_3");
+                iconImage.sprite = Resources.Load<Sprite>("Sprite/swordIcon_3");
             }
         }
         else if (IsMen == 1)
@@ -528,17 +528,17 @@ public class swordsmen : MonoBehaviour
             if (level < 25)
             {
                 image.sprite = Resources.Load<Sprite>("Sprite/shoter_1");
-                iamge1.sprite = Resources.Load<Sprite>("Sprite/shoterIcon_1");
+                iconImage.sprite = Resources.Load<Sprite>("Sprite/shoterIcon_1");
             }
             else if (level >= 25 && level < 50)
             {
                 image.sprite = Resources.Load<Sprite>("Sprite/shoter_2");
-                iamge1.sprite = Resources.Load<Sprite>("Sprite/shoterIcon_2");
+                iconImage.sprite = Resources.Load<Sprite>("Sprite/shoterIcon_2");
             }
             else
             {
                 image.sprite = Resources.Load<Sprite>("Sprite/shoter_3");
-                iamge1.sprite = Resources.Load<Sprite>("Sprite/shoterIcon_3");
+                iconImage.sprite = Resources.Load<Sprite>("Sprite/shoterIcon_3");
             }
         }
         else if (IsMen == 2)
@@ -550,17 +550,17 @@ public class swordsmen : MonoBehaviour
             if (level < 25)
             {
                 image.sprite = Resources.Load<Sprite>("Sprite/mage_1");
-                iamge1.sprite = Resources.Load<Sprite>("Sprite/mageIcon_1");
+                iconImage.sprite = Resources.Load<Sprite>("Sprite/mageIcon_1");
             }
             else if (level >= 25 && level < 50)
             {
                 image.sprite = Resources.Load<Sprite>("Sprite/mage_2");
-                iamge1.sprite = Resources.Load<Sprite>("Sprite/mageIcon_2");
+                iconImage.sprite = Resources.Load<Sprite>("Sprite/mageIcon_2");
             }
             else
             {
                 image.sprite = Resources.Load<Sprite>("Sprite/mage_3");
-                iamge1.sprite = Resources.Load<Sprite>("Sprite/mageIcon_3");
+                iconImage.sprite = Resources.Load<Sprite>("Sprite/mageIcon_3");
             }
         }
         else if (IsMen == 3)
@@ -572,17 +572,17 @@ public class swordsmen : MonoBehaviour
             if (level < 25)
             {
                 image.sprite = Resources.Load<Sprite>("Sprite/alchemist_1");
-                iamge1.sprite = Resources.Load<Sprite>("Sprite/alchemistIcon_1");
+                iconImage.sprite = Resources.Load<Sprite>("Sprite/alchemistIcon_1");
             }
             else if (level >= 25 && level < 50)
             {
                 image.sprite = Resources.Load<Sprite>("Sprite/alchemist_2");
-                iamge1.sprite = Resources.Load<Sprite>("Sprite/alchemistIcon_2");
+                iconImage.sprite = Resources.Load<Sprite>("Sprite/alchemistIcon_2");
             }
             else
             {
                 image.sprite = Resources.Load<Sprite>("Sprite/alchemist_3");
-                iamge1.sprite = Resources.Load<Sprite>("Sprite/alchemistIcon_3");
+                iconImage.sprite = Resources.Load<Sprite>("Sprite/alchemistIcon_3");
             }
         }
         else if (IsMen == 4)
@@ -594,17 +594,17 @@ public class swordsmen : MonoBehaviour
             if (level < 25)
             {
                 image.sprite = Resources.Load<Sprite>("Sprite/assassin_1");
-                iamge1.sprite = Resources.Load<Sprite>("Sprite/assassinIcon_1");
+                iconImage.sprite = Resources.Load<Sprite>("Sprite/assassinIcon_1");
             }
             else if (level >= 25 && level < 50)
             {
                 image.sprite = Resources.Load<Sprite>("Sprite/assassin_2");
-                iamge1.sprite = Resources.Load<Sprite>("Sprite/assassinIcon_2");
+                iconImage.sprite = Resources.Load<Sprite>("Sprite/assassinIcon_2");
             }
             else
             {
                 image.sprite = Resources.Load<Sprite>("Sprite/assassin_3");
-                iamge1.sprite = Resources.Load<Sprite>("Sprite/assassinIcon_3");
+                iconImage.sprite = Resources.Load<Sprite>("Sprite/assassinIcon_3");
             }
         }
     }
