@@ -14,7 +14,7 @@ public class BossController : MonoBehaviour {
     public List<GameObject> miniMoster = new List<GameObject>();
     public GameObject BossIdImg;
     private bool IsBossGet;
-    public static float HeroAtteck;
+    public static float HeroLevelSum;
     public static bool IsAttack;
     float time = 1;
     string Bossname;
@@ -37,8 +37,8 @@ public class BossController : MonoBehaviour {
     private void Start()
     {
         
-        MonsTerHp();
-        NewBossDie();
+        SumHeroLevels();
+        SpawnMonsters();
         BossGet.onClick.AddListener(() =>
         {
             BossGetAgin();
@@ -65,7 +65,7 @@ public class BossController : MonoBehaviour {
             time -= Time.deltaTime;
             if(time <= 0)
             {
-                NewBossDie();
+                SpawnMonsters();
                 time = 1;
             }
         }
@@ -74,9 +74,9 @@ public class BossController : MonoBehaviour {
     /// <summary> 
     /// 出怪
     /// </summary>
-    void NewBossDie()
+    void SpawnMonsters()
     {
-        MonsTerHp();
+        SumHeroLevels();
         if (!IsBossGet)
         {
             // WaveTime is not advanced while a boss is being re-challenged, so the wave stays at
@@ -111,10 +111,10 @@ public class BossController : MonoBehaviour {
             obj.transform.localPosition = new Vector2(0, 1000);
             obj.transform.DOLocalMoveY(0, 0.2f).SetEase(Ease.InQuad).OnComplete(() => 
             {
-                GameObject cube = Instantiate(Resources.Load("Prefabs/effects/BossCome")) as GameObject;
-                cube.transform.SetParent(this.transform);
-                cube.transform.localPosition = new Vector2(-100, -200);
-                StartCoroutine(violenttime(1, cube));
+                GameObject bossCome = Instantiate(Resources.Load("Prefabs/effects/BossCome")) as GameObject;
+                bossCome.transform.SetParent(this.transform);
+                bossCome.transform.localPosition = new Vector2(-100, -200);
+                StartCoroutine(effecttime(1, bossCome));
             });
             obj.transform.GetComponent<Moster>().MosterHp = UIManager.BossHpDic[UIManager.CheckPoint];
             StartCoroutine(cutTime(obj, 1));
@@ -177,14 +177,14 @@ public class BossController : MonoBehaviour {
     /// <summary>
     /// 计算英雄等级总和
     /// </summary>
-    void MonsTerHp()
+    void SumHeroLevels()
     {
-        // HeroAtteck is the sum of all placed heroes' levels, not their attack values.
-        HeroAtteck = 0;
+        // HeroLevelSum is the sum of all placed heroes' levels.
+        HeroLevelSum = 0;
         for (int i = 0; i < PlayerController.Instance.players.Count; i++)
         {
             int level = PlayerController.Instance.players[i].GetComponent<hero>().level;
-            HeroAtteck += level;
+            HeroLevelSum += level;
         }
     }
     public void BossGetAgin()
@@ -203,8 +203,8 @@ public class BossController : MonoBehaviour {
     }
     public void BossGo()
     {
-        HeroAtteck = 0;
-        MonsTerHp();
+        HeroLevelSum = 0;
+        SumHeroLevels();
         BossGet.gameObject.SetActive(true);
         BossIdImg.SetActive(true);
         // The wave is stepped back by one, so the next spawn's increment lands on 10 again and
@@ -213,7 +213,7 @@ public class BossController : MonoBehaviour {
         UIManager.Instance.ChangeLevelImg();
         IsBossGet = true;
     }
-    IEnumerator violenttime(float timer,GameObject obj)
+    IEnumerator effecttime(float timer,GameObject obj)
     {
         // With timer 1, the object is destroyed on the second 1 second tick, about 2 seconds after
         // start.

@@ -118,7 +118,7 @@ public class PlayerController : MonoBehaviour
             // Y is taken from the hero's own localPosition but applied in the hero's local space.
             // With a hero at y = 40, the effect sits at y = 140.
             effects.transform.localPosition = new Vector2(0, ShotPos[i].GetChild(0).transform.localPosition.y + 100);
-            StartCoroutine(violenttime(2f, effects));
+            StartCoroutine(effecttime(2f, effects));
         }
     }
 }
@@ -140,7 +140,7 @@ public class PlayerController : MonoBehaviour
             GameObject effects = (GameObject)Instantiate(Resources.Load("Prefabs/effects/wild"));
             effects.transform.SetParent(ShotPos[i].GetChild(0).transform);
             effects.transform.localPosition = new Vector2(0, ShotPos[i].GetChild(0).transform.localPosition.y + 100);
-            StartCoroutine(violenttime(2f, effects));
+            StartCoroutine(effecttime(2f, effects));
         }
     }
 }
@@ -151,7 +151,7 @@ public class PlayerController : MonoBehaviour
         // Parented to this controller's parent and centred there, not placed on the casting hero.
         effects.transform.SetParent(transform.parent);
         effects.transform.localPosition = Vector3.zero;
-        StartCoroutine(violenttime(1f, effects));
+        StartCoroutine(effecttime(1f, effects));
         // The damage call is deferred so it lands after the cast animation. With timer 1 it fires
         // after one 1.5 s wait.
         StartCoroutine(SKillTime(1f, 0,_transform));
@@ -165,7 +165,7 @@ public class PlayerController : MonoBehaviour
     GameObject effects = (GameObject)Instantiate(Resources.Load("Prefabs/effects/heroeffect/Sword"));
     effects.transform.SetParent(transform.parent);
     effects.transform.position = _transform.position;
-    StartCoroutine(violenttime(1f, effects));
+    StartCoroutine(effecttime(1f, effects));
     // Five hits on every monster, giving 5 × damage_ in total per monster.
     for (int i = 0; i < 5; i++)
     {
@@ -185,7 +185,7 @@ public class PlayerController : MonoBehaviour
         GameObject effects = (GameObject)Instantiate(Resources.Load("Prefabs/effects/heroeffect/ShoterEffect"));
         effects.transform.SetParent(transform.parent);
         effects.transform.localPosition = Vector3.zero;
-        StartCoroutine(violenttime(1f, effects));
+        StartCoroutine(effecttime(1f, effects));
         StartCoroutine(SKillTime(1f, 1, _transform));
     }
     public void Shoter(Transform _transform)
@@ -195,7 +195,7 @@ public class PlayerController : MonoBehaviour
         GameObject effects = (GameObject)Instantiate(Resources.Load("Prefabs/effects/heroeffect/Shoter"));
         effects.transform.SetParent(transform.parent);
         effects.transform.position = _transform.position;
-        StartCoroutine(violenttime(2f, effects));
+        StartCoroutine(effecttime(2f, effects));
         // Fifteen hits per monster, giving 15 × damage_ in total.
         for (int i = 0; i < 15; i++)
         {
@@ -213,7 +213,7 @@ public class PlayerController : MonoBehaviour
         GameObject effects = (GameObject)Instantiate(Resources.Load("Prefabs/effects/heroeffect/mageEffect"));
         effects.transform.SetParent(transform.parent);
         effects.transform.localPosition = Vector3.zero;
-        StartCoroutine(violenttime(1f, effects));
+        StartCoroutine(effecttime(1f, effects));
         StartCoroutine(SKillTime(1f, 2, _transform));
     }
     public void mage(Transform _transform)
@@ -223,7 +223,7 @@ public class PlayerController : MonoBehaviour
         GameObject effects = (GameObject)Instantiate(Resources.Load("Prefabs/effects/heroeffect/mage"));
         effects.transform.SetParent(transform.parent);
         effects.transform.position = _transform.position;
-        StartCoroutine(violenttime(2f, effects));
+        StartCoroutine(effecttime(2f, effects));
         // Three hits per monster.
         for (int i = 0; i < 3; i++)
         {
@@ -240,7 +240,7 @@ public class PlayerController : MonoBehaviour
         GameObject effects = (GameObject)Instantiate(Resources.Load("Prefabs/effects/heroeffect/AlchemistEffect"));
         effects.transform.SetParent(transform.parent);
         effects.transform.localPosition = Vector3.zero;
-        StartCoroutine(violenttime(1f, effects));
+        StartCoroutine(effecttime(1f, effects));
         StartCoroutine(SKillTime(1f, 3, _transform));
     }
     public void Alchemist(Transform _transform)
@@ -250,7 +250,7 @@ public class PlayerController : MonoBehaviour
         GameObject effects = (GameObject)Instantiate(Resources.Load("Prefabs/effects/heroeffect/Alchemist"));
         effects.transform.SetParent(transform.parent);
         effects.transform.position = _transform.position;
-        StartCoroutine(violenttime(2f, effects));
+        StartCoroutine(effecttime(2f, effects));
         for (int j = 0; j < BossController.AllMonster.Count; j++)
         {
             // A single hit scaled by 10. With damage_ = 3, each monster takes 30.
@@ -264,7 +264,7 @@ public class PlayerController : MonoBehaviour
         GameObject effects = (GameObject)Instantiate(Resources.Load("Prefabs/effects/heroeffect/AssassinEffect"));
         effects.transform.SetParent(transform.parent);
         effects.transform.localPosition = Vector3.zero;
-        StartCoroutine(violenttime(1f, effects));
+        StartCoroutine(effecttime(1f, effects));
         StartCoroutine(SKillTime(1f, 4, _transform));
     }
     public void Assassin(Transform _transform)
@@ -274,7 +274,7 @@ public class PlayerController : MonoBehaviour
         GameObject effects = (GameObject)Instantiate(Resources.Load("Prefabs/effects/heroeffect/Assassin"));
         effects.transform.SetParent(transform.parent);
         effects.transform.position = _transform.position;
-        StartCoroutine(violenttime(2f, effects));
+        StartCoroutine(effecttime(2f, effects));
         // Seven hits with the multiplier rising from 2 to 8, which sums to 35 × damage_. With
         // damage_ = 3 the hits are 6, 9 … 24, for 105 in total.
         for (int i = 2; i < 9; i++)
@@ -292,7 +292,7 @@ public class PlayerController : MonoBehaviour
         GameObject effects = (GameObject)Instantiate(Resources.Load("Prefabs/effects/synthetic"));
         effects.transform.SetParent(transform);
         effects.transform.localPosition = Vector3.zero;
-        StartCoroutine(violenttime(1f, effects));
+        StartCoroutine(effecttime(1f, effects));
     }
 	//英雄升级的时候特效
     public void heroLeveUp(Transform transform)
@@ -300,7 +300,7 @@ public class PlayerController : MonoBehaviour
         GameObject effects = (GameObject)Instantiate(Resources.Load("Prefabs/effects/Levelup"));
         effects.transform.SetParent(transform);
         effects.transform.localPosition = Vector3.zero;
-        StartCoroutine(violenttime(1f, effects)); 
+        StartCoroutine(effecttime(1f, effects)); 
     }
     //技能牌技能
     public void CardDisappear(Transform _transform)
@@ -310,13 +310,13 @@ public class PlayerController : MonoBehaviour
         // Copies the card's localPosition into this controller's parent space. It lines up only if
         // the card shares that parent space.
         effects.transform.localPosition = _transform.localPosition;
-        StartCoroutine(violenttime(1f, effects));
+        StartCoroutine(effecttime(1f, effects));
     }
     /// <summary>
     /// Each step waits 1.5 s, so timer 1 destroys the object after 1.5 s and timer 2 after 3 s.
     /// Destroy runs only when the count lands exactly on 0, so timer should be a whole number.
     /// </summary>
-    IEnumerator violenttime(float timer, GameObject _obj)
+    IEnumerator effecttime(float timer, GameObject _obj)
     {
         // The loop runs once more after reaching 0 (down to −1), adding an extra 1.5 s idle wait
         // before the coroutine ends.

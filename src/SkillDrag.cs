@@ -22,7 +22,7 @@ public class SkillDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
     private CanvasGroup canvasGroup;
     private Vector3 offest;
     private string cardname;
-    private GameObject hero;
+    private GameObject card;
     void Start()
     {
         moreGold = transform.Find("MoreGold").gameObject;
@@ -62,26 +62,26 @@ public class SkillDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         PlayerController.Instance.fightes();
         // The clone takes over canvasGroup. Turning off its raycasts lets pointerEnter report what
         // lies under the clone rather than the clone itself.
-        hero = GameObject.Instantiate(transform.gameObject);
-        hero.transform.position = Input.mousePosition;
-        hero.transform.DOScale(0.8f, 0);
-        canvasGroup = hero.GetComponent<CanvasGroup>();
-        hero.transform.SetParent(canvas);
+        card = GameObject.Instantiate(transform.gameObject);
+        card.transform.position = Input.mousePosition;
+        card.transform.DOScale(0.8f, 0);
+        canvasGroup = card.GetComponent<CanvasGroup>();
+        card.transform.SetParent(canvas);
         // SetParent keeps world position, so this offset comes out zero and the clone stays
         // centred on the pointer.
-        offest = hero.transform.position - Input.mousePosition;
+        offest = card.transform.position - Input.mousePosition;
         canvasGroup.blocksRaycasts = false;
         
     }
     public void OnDrag(PointerEventData eventData)
     {
-        hero.transform.position = Input.mousePosition + offest;
+        card.transform.position = Input.mousePosition + offest;
     }
     public void OnEndDrag(PointerEventData eventData)
     {
             if (eventData.pointerEnter == null)
             {
-                GameObject.Destroy(hero);
+                GameObject.Destroy(card);
                 return;
             }
             else
@@ -91,13 +91,13 @@ public class SkillDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
                 switch (parent.tag)
                 {
                     case "collection":
-                    GameObject.Destroy(hero);
+                    GameObject.Destroy(card);
                         break;
                     default:
                         // Destroy is deferred to the end of the frame, so the clone's transform is
                         // still valid during CardDisappear.
-                        PlayerController.Instance.CardDisappear(hero.transform);
-                        GameObject.Destroy(hero);
+                        PlayerController.Instance.CardDisappear(card.transform);
+                        GameObject.Destroy(card);
                         // Each buff is gated by its own UIManager flag. Setting the timer to 15
                         // and raising the flag makes a second drop fall through to the prompt
                         // while the buff is active.

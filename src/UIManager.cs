@@ -628,13 +628,13 @@ public class UIManager : MonoBehaviour
             // ismen values outside 0–4 are ignored, so that hero is dropped from the loaded game.
             if (save.allheroes[i].ismen == 0)
             {
-                GameObject tile = Instantiate(Resources.Load("Prefabs/model/swordsmen")) as GameObject;
+                GameObject hero = Instantiate(Resources.Load("Prefabs/model/swordsmen")) as GameObject;
                 // pos is the index into ShotPos that CreatSaveGo wrote. A save made with more
                 // slots than ShotPos now has throws here.
-                tile.transform.SetParent(PlayerController.Instance.ShotPos[save.allheroes[i].pos].transform);
-                tile.transform.localPosition = Vector3.zero;
+                hero.transform.SetParent(PlayerController.Instance.ShotPos[save.allheroes[i].pos].transform);
+                hero.transform.localPosition = Vector3.zero;
                 PlayerController.Instance.fightes();
-                tile.transform.GetComponent<hero>().IsMen = save.allheroes[i].ismen;
+                hero.transform.GetComponent<hero>().IsMen = save.allheroes[i].ismen;
                 HeroAttribute[0].GetComponent<swordsmen>().level = save.allheroes[i].level;
                 HeroAttribute[0].GetComponent<swordsmen>().damage = save.allheroes[i].damage;
                 HeroAttribute[0].GetComponent<swordsmen>().PctDamage = save.allheroes[i].PctDamage;
@@ -646,11 +646,11 @@ public class UIManager : MonoBehaviour
             }
             else if (save.allheroes[i].ismen == 1)
             {
-                GameObject tile = Instantiate(Resources.Load("Prefabs/model/shoter")) as GameObject;
-                tile.transform.SetParent(PlayerController.Instance.ShotPos[save.allheroes[i].pos].transform);
-                tile.transform.localPosition = Vector3.zero;
+                GameObject hero = Instantiate(Resources.Load("Prefabs/model/shoter")) as GameObject;
+                hero.transform.SetParent(PlayerController.Instance.ShotPos[save.allheroes[i].pos].transform);
+                hero.transform.localPosition = Vector3.zero;
                 PlayerController.Instance.fightes();
-                tile.transform.GetComponent<hero>().IsMen = save.allheroes[i].ismen;
+                hero.transform.GetComponent<hero>().IsMen = save.allheroes[i].ismen;
                 HeroAttribute[1].GetComponent<swordsmen>().level = save.allheroes[i].level;
                 HeroAttribute[1].GetComponent<swordsmen>().damage = save.allheroes[i].damage;
                 HeroAttribute[1].GetComponent<swordsmen>().PctDamage = save.allheroes[i].PctDamage;
@@ -662,11 +662,11 @@ public class UIManager : MonoBehaviour
             }
             else if (save.allheroes[i].ismen == 2)
             {
-                GameObject tile = Instantiate(Resources.Load("Prefabs/model/mage")) as GameObject;
-                tile.transform.SetParent(PlayerController.Instance.ShotPos[save.allheroes[i].pos].transform);
-                tile.transform.localPosition = Vector3.zero;
+                GameObject hero = Instantiate(Resources.Load("Prefabs/model/mage")) as GameObject;
+                hero.transform.SetParent(PlayerController.Instance.ShotPos[save.allheroes[i].pos].transform);
+                hero.transform.localPosition = Vector3.zero;
                 PlayerController.Instance.fightes();
-                tile.transform.GetComponent<hero>().IsMen = save.allheroes[i].ismen;
+                hero.transform.GetComponent<hero>().IsMen = save.allheroes[i].ismen;
                 HeroAttribute[2].GetComponent<swordsmen>().level = save.allheroes[i].level;
                 HeroAttribute[2].GetComponent<swordsmen>().damage = save.allheroes[i].damage;
                 HeroAttribute[2].GetComponent<swordsmen>().PctDamage = save.allheroes[i].PctDamage;
@@ -678,11 +678,11 @@ public class UIManager : MonoBehaviour
             }
             else if (save.allheroes[i].ismen == 3)
             {
-                GameObject tile = Instantiate(Resources.Load("Prefabs/model/alchemist")) as GameObject;
-                tile.transform.SetParent(PlayerController.Instance.ShotPos[save.allheroes[i].pos].transform);
-                tile.transform.localPosition = Vector3.zero;
+                GameObject hero = Instantiate(Resources.Load("Prefabs/model/alchemist")) as GameObject;
+                hero.transform.SetParent(PlayerController.Instance.ShotPos[save.allheroes[i].pos].transform);
+                hero.transform.localPosition = Vector3.zero;
                 PlayerController.Instance.fightes();
-                tile.transform.GetComponent<hero>().IsMen = save.allheroes[i].ismen;
+                hero.transform.GetComponent<hero>().IsMen = save.allheroes[i].ismen;
                 HeroAttribute[3].GetComponent<swordsmen>().level = save.allheroes[i].level;
                 HeroAttribute[3].GetComponent<swordsmen>().damage = save.allheroes[i].damage;
                 HeroAttribute[3].GetComponent<swordsmen>().PctDamage = save.allheroes[i].PctDamage;
@@ -694,11 +694,11 @@ public class UIManager : MonoBehaviour
             }
             else if (save.allheroes[i].ismen == 4)
             {
-                GameObject tile = Instantiate(Resources.Load("Prefabs/model/assassin")) as GameObject;
-                tile.transform.SetParent(PlayerController.Instance.ShotPos[save.allheroes[i].pos].transform);
-                tile.transform.localPosition = Vector3.zero;
+                GameObject hero = Instantiate(Resources.Load("Prefabs/model/assassin")) as GameObject;
+                hero.transform.SetParent(PlayerController.Instance.ShotPos[save.allheroes[i].pos].transform);
+                hero.transform.localPosition = Vector3.zero;
                 PlayerController.Instance.fightes();
-                tile.transform.GetComponent<hero>().IsMen = save.allheroes[i].ismen;
+                hero.transform.GetComponent<hero>().IsMen = save.allheroes[i].ismen;
                 HeroAttribute[4].GetComponent<swordsmen>().level = save.allheroes[i].level;
                 HeroAttribute[4].GetComponent<swordsmen>().damage = save.allheroes[i].damage;
                 HeroAttribute[4].GetComponent<swordsmen>().PctDamage = save.allheroes[i].PctDamage;
@@ -756,9 +756,9 @@ public class UIManager : MonoBehaviour
             PlayerController.MageTop = 1;
             PlayerController.AlchemistTop = 1;
             PlayerController.AssassinTop = 1;
-            GameObject temple = Instantiate(Resources.Load("Prefabs/NewbieGuide")) as GameObject;
-            temple.transform.SetParent(this.transform);
-            temple.transform.localPosition = Vector3.zero;
+            GameObject guide = Instantiate(Resources.Load("Prefabs/NewbieGuide")) as GameObject;
+            guide.transform.SetParent(this.transform);
+            guide.transform.localPosition = Vector3.zero;
         }
     }
 
