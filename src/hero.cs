@@ -479,7 +479,7 @@ public class hero : MonoBehaviour
     }
     /// <summary>
     /// Waits (timer + 1) ticks of 0.1 s, then spawns the effect, so 2 gives 0.3 s and 3 gives 0.4
-    /// s. effect picks the effect, not the hero type: 0 sword slash, 1 arrow, 2 and 3 mage, 4
+    /// s. effect is the effect to spawn, not a hero type: 0 sword slash, 1 arrow, 2 and 3 mage, 4
     /// bottle, 5 assassin slash.
     /// </summary>
     private IEnumerator ButtleCttime(int effect, float timer, Transform _transform)
